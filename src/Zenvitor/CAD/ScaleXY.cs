@@ -1,0 +1,14 @@
+using CADImport.FaceModule;
+using CADImport.Definitions;
+
+namespace Zenvitor.CAD
+{
+    /// <summary>
+    /// Names which axis a scaling step applies to, X or Y.
+    /// </summary>
+    public enum ScaleXY
+    {
+        X,
+        Y,
+    }
+}
