@@ -138,7 +138,9 @@ namespace CADImport
         public SizeF visibleArea;
         public CADMarker CurrentMarker { get; private set; }
 
-        DRect extents = new DRect(0, 100, 100, 0);
+        DRect extents = new DRect(0, 100, 100, 0), modelBox = new DRect(0, 100, 100, 0);
+        double viewAngle;
+        DPoint rotCenter = new DPoint(50, 50, 0);
         internal DRect Extents => extents;
         public double AbsWidth => extents.Width;
         public double AbsHeight => extents.Height;
@@ -167,7 +169,10 @@ namespace CADImport
         {
             Converter = new CADConverter();
             Converter.Layers.Add(new CADLayer { Name = "0", Color = Color.White });
-            extents = new DRect(0, 100, 100, 0);
+            modelBox = new DRect(0, 100, 100, 0);
+            rotCenter = new DPoint(50, 50, 0);
+            viewAngle = 0;
+            ViewExtents();
         }
 
         public void UpdateExtents()
@@ -175,7 +180,9 @@ namespace CADImport
             var box = DRect.Of(Converter.Entities.SelectMany(e => e.Points()));
             if (box == null) return;
             double w = Math.Max(box.Width, 1e-6), h = Math.Max(box.Height, 1e-6);
-            extents = new DRect(box.Left, box.Bottom + h, box.Left + w, box.Bottom);
+            modelBox = new DRect(box.Left, box.Bottom + h, box.Left + w, box.Bottom);
+            rotCenter = new DPoint(box.Left + w / 2, box.Bottom + h / 2, 0);
+            ViewExtents();
         }
 
         public void ChangeDrawMode(DrawGraphicsMode mode, CADPictureBox box) => GraphicsOutMode = mode;
@@ -185,7 +192,7 @@ namespace CADImport
         internal Mapper MapperFor(RectangleF rect)
         {
             double sx = rect.Width / AbsWidth, sy = rect.Height / AbsHeight, l = extents.Left, t = extents.Top;
-            return p => new PointF((float)(rect.X + (p.X - l) * sx), (float)(rect.Y + (t - p.Y) * sy));
+            return m => { var p = ToView(m); return new PointF((float)(rect.X + (p.X - l) * sx), (float)(rect.Y + (t - p.Y) * sy)); };
         }
 
         public void Draw(Graphics g, RectangleF rect, Control control)
@@ -397,12 +404,20 @@ namespace CADImport
             return true;
         }
 
-        /// <summary>Turns the whole drawing by a further angle about its centre.</summary>
+        /// <summary>Turns the view by a further angle about the drawing's centre; the model is unchanged.</summary>
         public void Rotate(double degrees)
         {
-            var c = new DPoint((extents.Left + extents.Right) / 2, (extents.Top + extents.Bottom) / 2, 0);
-            foreach (var e in Converter.Entities) e.Transform(p => p.Rotate(degrees, c));
-            UpdateExtents();
+            viewAngle = (viewAngle + degrees) % 360;
+            ViewExtents();
+        }
+
+        internal DPoint ToView(DPoint p) => viewAngle == 0 ? p : p.Rotate(viewAngle, rotCenter);
+        internal DPoint FromView(DPoint p) => viewAngle == 0 ? p : p.Rotate(-viewAngle, rotCenter);
+
+        void ViewExtents()
+        {
+            var m = modelBox;
+            extents = DRect.Of(new[] { m.TopLeft, m.BottomRight, new DPoint(m.Left, m.Bottom, 0), new DPoint(m.Right, m.Top, 0) }.Select(ToView));
         }
 
         /// <summary>Draws the drawing into a bitmap of the given size and saves it in the format.</summary>

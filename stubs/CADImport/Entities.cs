@@ -211,9 +211,11 @@ namespace CADImport
             float px = (float)(h * scale);
             if (string.IsNullOrEmpty(text) || px < 1 || px > 2000) return;
             var at = map(p);
+            double r = rotation * Math.PI / 180;
+            var dir = map(p.Offset(Math.Cos(r), Math.Sin(r)));
             var state = g.Save();
             g.TranslateTransform(at.X, at.Y);
-            g.RotateTransform((float)-rotation);
+            g.RotateTransform((float)(Math.Atan2(dir.Y - at.Y, dir.X - at.X) * 180 / Math.PI));
             using (var f = new Font(FontFamily.GenericSansSerif, px, GraphicsUnit.Pixel))
             using (var b = new SolidBrush(pen.Color))
                 g.DrawString(text, f, b, 0, -px * 1.2f);

@@ -76,7 +76,7 @@ namespace CADImport
                 rx = Math.Round(rx, 4);
                 ry = Math.Round(ry, 4);
             }
-            return new DPoint(rx, ry, 0);
+            return image.FromView(new DPoint(rx, ry, 0));
         }
 
         public static int SetNumberOfPartsInCurve(DRect size) => Math.Max(24, Math.Min(360, (int)(Math.Max(size.Width, size.Height) / 4)));
@@ -114,11 +114,3 @@ namespace CADImport
         public static bool Register(string name, string email, string key, bool save) => false;
     }
 }
-
-// Namespaces the program names in using directives; no type of theirs is used.
-namespace CADImport.Definitions { public static class NamespaceMarker { } }
-namespace CADImport.ThreeDFace { public static class NamespaceMarker { } }
-namespace CADImport.RasterImage.HatchTools { public static class NamespaceMarker { } }
-namespace CADImport.DWGFileImporter { public static class NamespaceMarker { } }
-namespace CADImport.Rendering { public static class NamespaceMarker { } }
-namespace CADImport.DrawingObjects.HatchEntities { public static class NamespaceMarker { } }

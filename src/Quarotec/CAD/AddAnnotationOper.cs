@@ -4,12 +4,9 @@ using System.Linq;
 using System.Drawing;
 using CADImport;
 using System.Windows.Forms;
-using Quarotec.CAD.Enums;
+using Zenvitor.CAD.Enums;
 using Zenvitor.CAD;
 using CADImport.FaceModule;
-using CADImport.DWGFileImporter;
-using CADImport.Rendering;
-using CADImport.DrawingObjects.HatchEntities;
 
 namespace Quarotec.CAD
 {

@@ -93,6 +93,17 @@ namespace Quarotec.CAD
         }
 
         /// <summary>
+        /// Writes the drawing as PDF; failures reach the caller.
+        /// </summary>
+        public static void CADConvertToPDF(CADImport.CADImage cadImage, string pdfPath)
+        {
+            using (CADImport.Export.CADToPDF pdfExport = new CADImport.Export.CADToPDF(cadImage))
+            {
+                pdfExport.SaveToFile(pdfPath);
+            }
+        }
+
+        /// <summary>
         /// Matching ignores case and surrounding spaces. Any extension not listed, including an
         /// empty one from a path without an extension, maps to DXF, so such a path is written as a
         /// DXF drawing.

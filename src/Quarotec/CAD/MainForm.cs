@@ -1,5 +1,5 @@
 using Quarotec.CAD.Controls;
-using Quarotec.CAD.Enums;
+using Zenvitor.CAD.Enums;
 using Zenvitor.CAD;
 using Zenvitor.CAD.Properties;
 using Zenvitor.CommUtilities;

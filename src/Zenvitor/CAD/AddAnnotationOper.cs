@@ -6,9 +6,7 @@ using System.Windows.Forms;
 using CADImport;
 using Zenvitor.CAD;
 using Zenvitor;
-using Zenvitor.Office;
 using System.Drawing.Drawing2D;
-using Zenvitor.CommUtilities.DB;
 
 namespace Zenvitor.CAD
 {

@@ -54,7 +54,7 @@ namespace Zenvitor.CAD
             Control cadPictureBox, 
             float LeftImagePosition, 
             float TopImagePosition,
-            SizeF visibleArea)
+            ref SizeF visibleArea)
         {
             if (cadImage == null) 
             {

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Drawing;
 using log4net;
-using Zenvitor.WatermarkRemover.Ui.Helper;
-using Zenvitor.WatermarkRemover.BLL.Account;
 
 namespace Zenvitor.CAD
 {
@@ -34,6 +32,14 @@ namespace Zenvitor.CAD
             // Account.IsActived for the caption colour.
             Account.PassportActivatedStatusChanged += new Action(() => { UpdateOrderShow(); });
         }
+        /// <summary>
+        /// Whether the caption shows the unlocked colour.
+        /// </summary>
+        protected virtual bool Unlocked
+        {
+            get { return Account.IsActived; }
+        }
+
         private void UpdateOrderShow()
         {
             this.Invalidate();
@@ -222,7 +228,7 @@ namespace Zenvitor.CAD
                 SizeF titleSize = e.Graphics.MeasureString(Title, Fonts.Font12);
                 RectangleF titleBounds = new RectangleF(centerX + (centerX - titleSize.Width) / 2, centerY - titleSize.Height / 2, titleSize.Width, titleSize.Height);
                 // The caption is grey once the account is activated and yellow otherwise.
-                e.Graphics.DrawString(Title, Fonts.Font12, Account.IsActived? normalTitleBrush:notVipBrush, titleBounds, titleFormat);
+                e.Graphics.DrawString(Title, Fonts.Font12, Unlocked? normalTitleBrush:notVipBrush, titleBounds, titleFormat);
             
             }
         }

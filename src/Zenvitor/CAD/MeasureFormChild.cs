@@ -1,10 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using Zenvitor.Common.Shared;
-using Zenvitor.CAD.UI.ViewModel;
-using Zenvitor.Common.KeyboardMouse;
-using Zenvitor.Common.Win32;
 
 namespace Zenvitor.CAD
 {

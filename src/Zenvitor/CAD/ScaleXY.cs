@@ -1,5 +1,4 @@
 using CADImport.FaceModule;
-using CADImport.Definitions;
 
 namespace Zenvitor.CAD
 {

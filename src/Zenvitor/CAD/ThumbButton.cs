@@ -6,10 +6,7 @@ using CADImport;
 using System.IO;
 using log4net;
 using CADImport.FaceModule;
-using Zenvitor.WatermarkRemover.Ui.Helper;
-using CADImport.ThreeDFace;
 using CADImport.RasterImage;
-using CADImport.RasterImage.HatchTools;
 
 
 namespace Zenvitor.CAD

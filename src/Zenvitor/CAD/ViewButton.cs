@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Drawing;
-using Zenvitor.WatermarkRemover.Ui.Helper;
-using Zenvitor.WatermarkRemover.BLL.Account;
 
 namespace Zenvitor.CAD
 {

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using CADImport;
-using Quarotec.CAD.Utility;
+using Zenvitor.CAD;
 
 namespace Quarotec.CAD.Drawing
 {
@@ -29,6 +29,11 @@ namespace Quarotec.CAD.Drawing
             set;
         }
         public IElementParent Parent { get; set; }
+
+        /// <summary>
+        /// True while a drag pans the drawing rather than editing it.
+        /// </summary>
+        public bool IsMoveCADImage { get; set; }
 
         public CADImport.CADImage cadImage { get; set; }
         public System.Drawing.Size cadCtrlSize { get; set; }

@@ -4,7 +4,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using static Quarotec.CAD.Enums;
+using Zenvitor.CAD.Enums;
 
 namespace Quarotec.CAD.Forms
 {

@@ -1,0 +1,74 @@
+using System;
+using System.Windows.Forms;
+using Zenvitor.CommUtilities;
+using Zenvitor.CommUtilities.Native.Passport;
+
+namespace Zenvitor.CAD
+{
+    /// <summary>
+    /// The user's account: activation comes from the Passport service.
+    /// </summary>
+    public static class Account
+    {
+        private static bool isActived;
+
+        public static bool IsActived
+        {
+            get { return isActived; }
+        }
+
+        public static event Action PassportActivatedStatusChanged = delegate { };
+
+        public static void Initialize()
+        {
+            InitLimites();
+            Passport.ActivatedStatusChanged -= OnPassportActivatedStatusChanged;
+            Passport.ActivatedStatusChanged += OnPassportActivatedStatusChanged;
+        }
+
+        /// <summary>
+        /// Takes the activation state from Passport; the trial limits follow it.
+        /// </summary>
+        public static void InitLimites()
+        {
+            isActived = Passport.IsActivated;
+        }
+
+        private static void OnPassportActivatedStatusChanged()
+        {
+            InitLimites();
+            PassportActivatedStatusChanged();
+        }
+
+        public static void Display()
+        {
+            MessageForm.Show(LangEx.Get("AccountState"), LangEx.Get("Account"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+        }
+
+        public static void Purchase()
+        {
+            FileManager.OpenWebUrl(Urls.Purchase);
+        }
+    }
+
+    /// <summary>
+    /// Tells the user that a feature needs the full version.
+    /// </summary>
+    public static class TrialHelper
+    {
+        /// <summary>
+        /// With onlyWhenUnactivated, an activated account is not warned.
+        /// </summary>
+        public static void WarnTrial(bool onlyWhenUnactivated)
+        {
+            if (onlyWhenUnactivated && Account.IsActived)
+            {
+                return;
+            }
+            if (MessageForm.Show(LangEx.Get("TrialWarning"), App.Name, MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.Yes)
+            {
+                Account.Purchase();
+            }
+        }
+    }
+}
