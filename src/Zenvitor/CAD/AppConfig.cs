@@ -50,7 +50,6 @@ namespace Zenvitor.CAD
                 Directory.CreateDirectory(saveDir);
                 return saveDir;
             }
-            set { saveDir = value; }
         }
 
         public static bool AppShowImageTip { get; set; } = true;

@@ -136,8 +136,6 @@ namespace Zenvitor.CAD
             }
         }
 
-        public bool AutoSize { get; set; }
-
         public Color NormalBackColor { get; set; }
         public Color HoverBackColor { get; set; }
         public Color DownBackColor { get; set; }
