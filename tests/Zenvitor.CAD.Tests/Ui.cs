@@ -81,7 +81,7 @@ namespace Zenvitor.CAD.Tests
         {
             for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
-                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                var f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public);
                 if (f != null) return (T)f.GetValue(o);
             }
             throw new MissingFieldException(o.GetType().Name, name);
