@@ -146,7 +146,7 @@ namespace CADImport
         public double AbsHeight => extents.Height;
 
         RectangleF lastRect;
-        DPoint dragFrom = DPoint.Empty;
+        DPoint? dragFrom;
         Size moveTrace, markerTrace;
         PointF? snapPoint;
         readonly List<Action[]> undoList = new List<Action[]>();
@@ -323,8 +323,8 @@ namespace CADImport
         public void SetNewPosEntitiesExt(double x, double y, double z, Graphics g)
         {
             moveTrace = Size.Empty;
-            if (dragFrom.IsEmpty || SelectedEntities.Count == 0) return;
-            double dx = x - dragFrom.X, dy = y - dragFrom.Y;
+            if (dragFrom == null || SelectedEntities.Count == 0) return;
+            double dx = x - dragFrom.Value.X, dy = y - dragFrom.Value.Y;
             var moved = SelectedEntities.ToList();
             Do(() => moved.ForEach(e => e.Transform(p => p.Offset(dx, dy))), () => moved.ForEach(e => e.Transform(p => p.Offset(-dx, -dy))));
             dragFrom = new DPoint(x, y, z);

@@ -11,9 +11,8 @@ namespace CADImport
         public double X, Y, Z;
         public DPoint(double x, double y, double z) { X = x; Y = y; Z = z; }
         public DPoint(DPoint p) : this(p.X, p.Y, p.Z) { }
-        public static DPoint Empty => new DPoint(double.NaN, double.NaN, double.NaN);
-        public bool IsEmpty => double.IsNaN(X);
-        public static bool operator ==(DPoint a, DPoint b) => a.IsEmpty && b.IsEmpty || a.X == b.X && a.Y == b.Y && a.Z == b.Z;
+        public static DPoint Empty => default(DPoint);
+        public static bool operator ==(DPoint a, DPoint b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(DPoint a, DPoint b) => !(a == b);
         public override bool Equals(object o) => o is DPoint p && p == this;
         public override int GetHashCode() => X.GetHashCode() ^ Y.GetHashCode();

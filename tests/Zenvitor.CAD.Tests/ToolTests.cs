@@ -1,0 +1,181 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using CADImport;
+using Xunit;
+using Zenvitor.CommUtilities.Native.Passport;
+
+namespace Zenvitor.CAD.Tests
+{
+    public class ToolTests
+    {
+        public ToolTests() { Ui.Init(); }
+
+        static (MainForm, CadImageShowCtrl) OpenPlan()
+        {
+            var form = Ui.NewMainForm();
+            return (form, Ui.Open(form, Ui.CopyOfPlan()));
+        }
+
+        static CADDimension[] Dimensions(CadImageShowCtrl ctrl) => ctrl.CadImage.Converter.Entities.OfType<CADDimension>().ToArray();
+
+        /// <summary>Picks a tool in the measure pop-up that the Measure button shows.</summary>
+        static System.Collections.Generic.List<Form> Measure(MainForm form, string button)
+        {
+            Ui.Click(Ui.Field<ViewButton>(form, "viewBtnMeasure"));
+            var popup = MeasureFormChild.Instance;
+            Assert.True(popup.Visible);
+            return Ui.Dialogs(() => Ui.Click(Ui.Field<Control>(popup, button)));
+        }
+
+        [Fact]
+        public void LayerDialogCloseAllHidesEveryLayerAndTheDrawingRedraws()
+        {
+            var (form, ctrl) = OpenPlan();
+            var shown = Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnOpenLayer")), f =>
+            {
+                Ui.Call(f, "btnLayerCloseAll_Click", null, EventArgs.Empty);
+                return DialogResult.OK;
+            });
+
+            Assert.IsType<LayerForm>(shown.Single());
+            Assert.All(ctrl.CadImage.Converter.Layers.OfType<CADLayer>(), l => Assert.False(l.Visible));
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
+            Assert.Equal(0, ctrl.CadImage.SelectEntitiesCount);
+            form.Close();
+        }
+
+        [Fact]
+        public void LayerFormListsTheLayersAndItsButtonsAndRowsToggleThem()
+        {
+            var image = new CADImage();
+            image.LoadFromFile(Ui.Plan);
+            var layers = image.Converter.Layers.OfType<CADLayer>().ToArray();
+            var layerForm = new LayerForm();
+            int changes = 0;
+            layerForm.LayerChanged += () => changes++;
+
+            layerForm.SetLayList(image.Converter.Layers);
+            var rows = Ui.Field<System.Data.DataTable>(layerForm, "dtEntityInfo").Rows;
+            Assert.Equal(new[] { "0", "Walls" }, rows.Cast<System.Data.DataRow>().Select(r => (string)r["LayerName"]));
+            Assert.Equal(Color.Red, (Color)rows[1]["LayerColor"]);
+
+            Ui.Call(layerForm, "btnLayerCloseAll_Click", null, EventArgs.Empty);
+            Assert.All(layers, l => Assert.False(l.Visible));
+            Ui.Field<BindingSource>(layerForm, "bindingSource").Position = 1;
+            Ui.Call(layerForm, "dataGridView_CellClick", null, new DataGridViewCellEventArgs(0, 1));
+            Assert.False(layers[0].Visible);
+            Assert.True(layers[1].Visible);
+            Assert.Equal(2, changes);
+        }
+
+        [Fact]
+        public void AlignMeasurePlacesADimensionWithTheDistance()
+        {
+            var (form, ctrl) = OpenPlan();
+            Measure(form, "alignBtn");
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 10, 0));
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 40));
+
+            var dimension = Dimensions(ctrl).Single();
+            Assert.Equal(50, dimension.Measurement, 0);
+            // The tool finished: a click selects again.
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
+            Assert.Equal(1, ctrl.CadImage.SelectEntitiesCount);
+            form.Close();
+        }
+
+        [Fact]
+        public void LockedMeasureToolsWarnUnactivatedAndMeasureWhenActivated()
+        {
+            var (form, ctrl) = OpenPlan();
+            var warned = Measure(form, "rediusBtn");
+            Assert.Equal(LangEx.Get("TrialWarning"), Ui.Message(warned.Single()));
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
+            Assert.Empty(Dimensions(ctrl));
+            Assert.Equal(1, ctrl.CadImage.SelectEntitiesCount);
+
+            Account.Initialize();
+            Passport.IsActivated = true;
+            try
+            {
+                Assert.Empty(Measure(form, "rediusBtn"));
+                Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
+                Assert.StartsWith(LangEx.Get("Radius") + "10", Dimensions(ctrl).Single().TextOverride);
+            }
+            finally
+            {
+                Passport.IsActivated = false;
+            }
+            form.Close();
+        }
+
+        [Fact]
+        public void TextDialogThenAClickPlacesTheText()
+        {
+            var (form, ctrl) = OpenPlan();
+            Ui.Dialogs(() => Ui.Key(form, Keys.T), f =>
+            {
+                Ui.Field<RichTextBox>(f, "richTextBox").Text = "Kitchen";
+                Ui.Call(f, "btnConfirm_Click", null, EventArgs.Empty);
+                return DialogResult.OK;
+            });
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 70, 10));
+
+            var text = Dimensions(ctrl).Single();
+            Assert.Equal("Kitchen", text.TextOverride);
+            Assert.Equal(70, text.DefPoint1.X, 0);
+            form.Close();
+        }
+
+        [Fact]
+        public void FindTextSelectsAndMarksTheMatches()
+        {
+            var (form, ctrl) = OpenPlan();
+            int before = ctrl.CadImage.Converter.Entities.Count;
+            Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnFindText")), f =>
+            {
+                Ui.Field<FindTextBox>(f, "findTxtBox").Content = "Door";
+                Ui.Call(f, "OnFindButtonClick", null, EventArgs.Empty);
+                return DialogResult.OK;
+            });
+
+            var found = Assert.IsType<CADText>(ctrl.CadImage.SelectedEntities.Single());
+            Assert.Equal("Door A1", found.Text);
+            Assert.Equal(before + 1, ctrl.CadImage.Converter.Entities.Count);
+            form.Close();
+        }
+
+        [Fact]
+        public void AnnotationsHideAndShowAndTheirSettingsApply()
+        {
+            var (form, ctrl) = OpenPlan();
+            Measure(form, "alignBtn");
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 10, 0));
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 40));
+            var dimension = Dimensions(ctrl).Single();
+            var showAnn = Ui.Field<ViewButton>(form, "viewBtnShowAnn");
+
+            Ui.Click(showAnn);
+            Assert.False(dimension.Visible);
+            Assert.Same(SvgImageHelper.GetImage(Properties.Resources.hideAnnNormal, DpiHelper.GetScaledSize(19, 18)), showAnn.ImageNormal);
+            Ui.Click(showAnn);
+            Assert.True(dimension.Visible);
+            Assert.Same(SvgImageHelper.GetImage(Properties.Resources.showAnnNormal, DpiHelper.GetScaledSize(19, 18)), showAnn.ImageNormal);
+
+            Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnSetAnn")), f =>
+            {
+                ((AnnInstallForm)f).AnnColor = Color.Lime;
+                var height = Ui.Field<TextBox>(f, "txtTextHeight");
+                height.Enabled = true;
+                height.Text = "7";
+                Ui.Call(f, "btnConfirm_Click", null, EventArgs.Empty);
+                return DialogResult.OK;
+            });
+            Assert.Equal(Color.Lime, dimension.Color);
+            Assert.Equal(7, dimension.TextHeight);
+            form.Close();
+        }
+    }
+}
