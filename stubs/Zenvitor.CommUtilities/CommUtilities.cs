@@ -162,7 +162,8 @@ namespace Zenvitor.CommUtilities
         }
     }
 
-    /// <summary>One running copy per user: an exclusive lock on a file in the user's app data.</summary>
+    /// <summary>One running copy per user: a lock on a file in the user's app data, which other
+    /// processes see.</summary>
     public static class SingleInstance
     {
         static FileStream lockFile;
@@ -172,7 +173,10 @@ namespace Zenvitor.CommUtilities
             try
             {
                 Directory.CreateDirectory(Config.AppDataFolder);
-                lockFile = new FileStream(Path.Combine(Config.AppDataFolder, "instance.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                var file = new FileStream(Path.Combine(Config.AppDataFolder, "instance.lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None);
+                try { file.Lock(0, 1); }
+                catch (IOException) { file.Dispose(); throw; }
+                lockFile = file;
                 return true;
             }
             catch (IOException) { return false; }

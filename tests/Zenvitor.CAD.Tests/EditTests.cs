@@ -45,7 +45,7 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(40, double.Parse(Ui.Field<ToolStripStatusLabel>(form, "statusLabelX").Text.Substring(2)), 0);
             Assert.Equal(20, double.Parse(Ui.Field<ToolStripStatusLabel>(form, "statusLabelY").Text.Substring(2)), 0);
             Assert.EndsWith("125%", Ui.Field<ToolStripStatusLabel>(form, "statusLabelScale").Text);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -63,7 +63,7 @@ namespace Zenvitor.CAD.Tests
             Ui.Click(rotate);
             Assert.Equal(100, ctrl.CadImage.AbsWidth, 6);
             Assert.Equal(50, ctrl.CadImage.AbsHeight, 6);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -91,7 +91,7 @@ namespace Zenvitor.CAD.Tests
             Ui.Key(form, Keys.Escape);
             Assert.Contains(line, image.Converter.Entities);
             Assert.Equal(0, line.Point.Y, 0);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -106,7 +106,7 @@ namespace Zenvitor.CAD.Tests
 
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 45));
             Assert.Equal(0, image.SelectEntitiesCount);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -152,7 +152,7 @@ namespace Zenvitor.CAD.Tests
 
             Ui.Key(form, Keys.Control | Keys.Z);
             Assert.DoesNotContain(polygon, image.Converter.Entities);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -177,7 +177,7 @@ namespace Zenvitor.CAD.Tests
             Ui.Key(form, Keys.Control | Keys.V);
             Ui.Pump(500);
             Assert.Equal(2, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
-            form.Close();
+            form.Hide();
         }
     }
 }

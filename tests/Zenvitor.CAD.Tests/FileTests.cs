@@ -26,7 +26,7 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(path, Ui.Field<FileHandler>(form, "fileHander").FileList[0]);
             Assert.Equal(1, Ui.Field<FileHandler>(form, "fileHander").FileList.Cast<string>().Count(p => p == path));
             Assert.False(Ui.Field<GuideView>(form, "guideView1").Visible);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -40,7 +40,7 @@ namespace Zenvitor.CAD.Tests
             menu.DropDownItems.Cast<ToolStripItem>().First(i => i.ToolTipText == path).PerformClick();
 
             Assert.NotNull(Ui.Drawings(form)[path].CadImage);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -55,7 +55,7 @@ namespace Zenvitor.CAD.Tests
             Assert.NotNull(ctrl.CadImage);
             Assert.Empty(ctrl.CadImage.Converter.Entities);
             Assert.True(ctrl.CadImage.Layouts[0] != null && ctrl.CadImage.AbsHeight > 0);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -75,7 +75,7 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(0, tabs.TabCount);
             Assert.Empty(Ui.Drawings(form));
             Assert.True(Ui.Field<GuideView>(form, "guideView1").Visible);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]

@@ -18,7 +18,7 @@ namespace Zenvitor.CAD.Tests
             Assert.All(buttons, b => Assert.False(string.IsNullOrEmpty(Ui.Field<ViewButton>(form, b).Title)));
             Assert.True(Ui.Field<GuideView>(form, "guideView1").Visible);
             Assert.Contains(dialogs, d => Ui.Message(d) == LangEx.Get("TrialWarning"));
-            form.Close();
+            form.Hide();
         }
     }
 }

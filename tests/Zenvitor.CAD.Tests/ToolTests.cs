@@ -43,7 +43,7 @@ namespace Zenvitor.CAD.Tests
             Assert.All(ctrl.CadImage.Converter.Layers.OfType<CADLayer>(), l => Assert.False(l.Visible));
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
             Assert.Equal(0, ctrl.CadImage.SelectEntitiesCount);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -83,7 +83,7 @@ namespace Zenvitor.CAD.Tests
             // The tool finished: a click selects again.
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
             Assert.Equal(1, ctrl.CadImage.SelectEntitiesCount);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -108,7 +108,7 @@ namespace Zenvitor.CAD.Tests
             {
                 Passport.IsActivated = false;
             }
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -126,7 +126,7 @@ namespace Zenvitor.CAD.Tests
             var text = Dimensions(ctrl).Single();
             Assert.Equal("Kitchen", text.TextOverride);
             Assert.Equal(70, text.DefPoint1.X, 0);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -144,7 +144,7 @@ namespace Zenvitor.CAD.Tests
             var found = Assert.IsType<CADText>(ctrl.CadImage.SelectedEntities.Single());
             Assert.Equal("Door A1", found.Text);
             Assert.Equal(before + 1, ctrl.CadImage.Converter.Entities.Count);
-            form.Close();
+            form.Hide();
         }
 
         [Fact]
@@ -175,7 +175,7 @@ namespace Zenvitor.CAD.Tests
             });
             Assert.Equal(Color.Lime, dimension.Color);
             Assert.Equal(7, dimension.TextHeight);
-            form.Close();
+            form.Hide();
         }
     }
 }
