@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -91,6 +92,40 @@ namespace Zenvitor.CAD.Tests
             Ui.Key(form, Keys.Escape);
             Assert.Contains(line, image.Converter.Entities);
             Assert.Equal(0, line.Point.Y, 0);
+            form.Hide();
+        }
+
+        [Fact]
+        public void DraggingAMarkerOfTheSelectedLineMovesOnlyThatEnd()
+        {
+            var (form, ctrl) = OpenPlan();
+            var line = (CADLine)Only<CADLine>(ctrl.CadImage);
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
+
+            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 100, 0), Ui.Screen(ctrl, 90, 20));
+            Assert.Equal(0, line.Point.X, 0);
+            Assert.Equal(0, line.Point.Y, 0);
+            Assert.InRange(line.Point1.X, 89, 91);
+            Assert.InRange(line.Point1.Y, 19, 21);
+
+            Ui.Key(form, Keys.Control | Keys.Z);
+            Assert.Equal(100, line.Point1.X, 0);
+            form.Hide();
+        }
+
+        [Fact]
+        public void ADrawingThatCannotBeReadLeavesAnEmptyTab()
+        {
+            var form = Ui.NewMainForm();
+            string dwg = Path.ChangeExtension(Ui.CopyOfPlan(), ".dwg");
+            File.WriteAllText(dwg, "not a drawing");
+
+            Ui.Call(form, "OnThumbBtnClick", dwg);
+            var ctrl = Ui.Drawings(form)[dwg];
+            Assert.Null(ctrl.CadImage);
+            Ui.LeftClick(ctrl.ParPictureBox, new Point(10, 10));
+            Ui.Key(form, Keys.Control | Keys.Z);
+            Assert.Null(ctrl.CadImage);
             form.Hide();
         }
 

@@ -20,5 +20,18 @@ namespace Zenvitor.CAD.Tests
             Assert.Contains(dialogs, d => Ui.Message(d) == LangEx.Get("TrialWarning"));
             form.Hide();
         }
+
+        [Fact]
+        public void ResourcesGiveImagesTheIconAndSvgPictures()
+        {
+            var table = ResMgr.Table;
+            Assert.All(new[] { table.AccountNormal, table.AccountHover, table.AccountDown, table.MessageNormal, table.MessageHover,
+                table.MessageDown, table.AboutLogo, table.MsgBox_Info, table.MsgBox_Error, table.MsgBox_Question, table.MsgBox_Finish,
+                table.CloseForm, table.CloseFormHover, table.CloseFormDown }, Assert.NotNull);
+            Assert.NotNull(table.AppIcon);
+            Assert.Equal(new System.Drawing.Size(21, 21), SvgImageHelper.GetImage("pdfNormal", 21, 21).Size);
+            Assert.NotNull(SvgImageHelper.GetImage(Properties.Resources.layerOpenAll, new System.Drawing.Size(18, 20)));
+            Assert.Null(SvgImageHelper.GetImage("noSuchPicture", 4, 4));
+        }
     }
 }

@@ -112,6 +112,39 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
+        public void AreaMeasureTakesClicksUntilARightClickThenPlacesPerimeterAndArea()
+        {
+            var (form, ctrl) = OpenPlan();
+            Account.Initialize();
+            Passport.IsActivated = true;
+            try
+            {
+                Measure(form, "areaBtn");
+                var box = ctrl.ParPictureBox;
+                foreach (var p in new[] { (60.0, 40.0), (90.0, 40.0), (90.0, 50.0), (60.0, 50.0) })
+                {
+                    Ui.LeftClick(box, Ui.Screen(ctrl, p.Item1, p.Item2));
+                    Ui.Mouse(box, "Move", MouseButtons.None, Ui.Screen(ctrl, p.Item1, p.Item2).X, Ui.Screen(ctrl, p.Item1, p.Item2).Y);
+                }
+                Ui.Mouse(box, "Down", MouseButtons.Right, 5, 5);
+                Ui.Mouse(box, "Up", MouseButtons.Right, 5, 5);
+                Ui.LeftClick(box, Ui.Screen(ctrl, 75, 30));
+
+                var result = Dimensions(ctrl).Single();
+                Assert.Contains(LangEx.Get("Perimeter") + "80", result.TextOverride);
+                int at = result.TextOverride.IndexOf(LangEx.Get("Area")) + LangEx.Get("Area").Length;
+                Assert.InRange(double.Parse(result.TextOverride.Substring(at)), 290, 310);
+                Ui.Key(form, Keys.Control | Keys.Z);
+                Assert.Empty(Dimensions(ctrl));
+            }
+            finally
+            {
+                Passport.IsActivated = false;
+            }
+            form.Hide();
+        }
+
+        [Fact]
         public void TextDialogThenAClickPlacesTheText()
         {
             var (form, ctrl) = OpenPlan();

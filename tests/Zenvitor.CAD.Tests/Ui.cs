@@ -106,11 +106,11 @@ namespace Zenvitor.CAD.Tests
         public static void Mouse(Control c, string what, MouseButtons button, int x, int y, int delta = 0)
             => Call(c, "OnMouse" + what, new MouseEventArgs(button, 1, x, y, delta));
 
-        /// <summary>A press, a move and a release.</summary>
+        /// <summary>A press, a first move one pixel on, a move to the end and a release.</summary>
         public static void Drag(Control c, MouseButtons button, Point from, Point to)
         {
             Mouse(c, "Down", button, from.X, from.Y);
-            Mouse(c, "Move", button, (from.X + to.X) / 2, (from.Y + to.Y) / 2);
+            Mouse(c, "Move", button, from.X + Math.Sign(to.X - from.X), from.Y + Math.Sign(to.Y - from.Y));
             Mouse(c, "Move", button, to.X, to.Y);
             Mouse(c, "Up", button, to.X, to.Y);
         }
