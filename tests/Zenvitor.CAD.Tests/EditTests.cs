@@ -14,18 +14,12 @@ namespace Zenvitor.CAD.Tests
     {
         public EditTests() { Ui.Init(); }
 
-        static (MainForm, CadImageShowCtrl) OpenPlan()
-        {
-            var form = Ui.NewMainForm();
-            return (form, Ui.Open(form, Ui.CopyOfPlan()));
-        }
-
         static CADEntity Only<T>(CADImage image) => image.Converter.Entities.Single(e => e.GetType() == typeof(T));
 
         [Fact]
         public void RightDragPansWheelZoomsAboutTheMouseAndTheStatusBarShowsDrawingUnits()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var box = ctrl.ParPictureBox;
             float left = ctrl.ParLeftImagePosition, top = ctrl.ParTopImagePosition;
 
@@ -52,7 +46,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void RotateTurnsTheViewNinetyDegreesMoreOnEachClick()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var rotate = Ui.Field<ViewButton>(form, "viewBtnRotate");
 
             Ui.Click(rotate);
@@ -70,7 +64,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void ClickSelectsDragMovesDeleteRemovesAndUndoRedoFollow()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var box = ctrl.ParPictureBox;
             var image = ctrl.CadImage;
             var line = (CADLine)Only<CADLine>(image);
@@ -98,7 +92,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void DraggingAMarkerOfTheSelectedLineMovesOnlyThatEnd()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var line = (CADLine)Only<CADLine>(ctrl.CadImage);
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
 
@@ -132,7 +126,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void RubberBandSelectsWhatItEnclosesAndAClickOnEmptySpaceClears()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var image = ctrl.CadImage;
             var circle = Only<CADCircle>(image);
 
@@ -147,7 +141,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void DrawLineNeedsActivationWhilePolygonAndCircleDoNot()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var image = ctrl.CadImage;
             var box = ctrl.ParPictureBox;
 
@@ -193,7 +187,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void CopyPasteAddsSelectedCopiesAndCutTakesTheRectanglesEntitiesAway()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var image = ctrl.CadImage;
             var circle = Only<CADCircle>(image);
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));

@@ -12,12 +12,6 @@ namespace Zenvitor.CAD.Tests
     {
         public ToolTests() { Ui.Init(); }
 
-        static (MainForm, CadImageShowCtrl) OpenPlan()
-        {
-            var form = Ui.NewMainForm();
-            return (form, Ui.Open(form, Ui.CopyOfPlan()));
-        }
-
         static CADDimension[] Dimensions(CadImageShowCtrl ctrl) => ctrl.CadImage.Converter.Entities.OfType<CADDimension>().ToArray();
 
         /// <summary>Picks a tool in the measure pop-up that the Measure button shows.</summary>
@@ -32,7 +26,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void LayerDialogCloseAllHidesEveryLayerAndTheDrawingRedraws()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var shown = Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnOpenLayer")), f =>
             {
                 Ui.Call(f, "btnLayerCloseAll_Click", null, EventArgs.Empty);
@@ -73,7 +67,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void AlignMeasurePlacesADimensionWithTheDistance()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             Measure(form, "alignBtn");
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 10, 0));
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 40));
@@ -89,7 +83,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void LockedMeasureToolsWarnUnactivatedAndMeasureWhenActivated()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             var warned = Measure(form, "rediusBtn");
             Assert.Equal(LangEx.Get("TrialWarning"), Ui.Message(warned.Single()));
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
@@ -114,7 +108,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void AreaMeasureTakesClicksUntilARightClickThenPlacesPerimeterAndArea()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             Account.Initialize();
             Passport.IsActivated = true;
             try
@@ -147,7 +141,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void TextDialogThenAClickPlacesTheText()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             Ui.Dialogs(() => Ui.Key(form, Keys.T), f =>
             {
                 Ui.Field<RichTextBox>(f, "richTextBox").Text = "Kitchen";
@@ -165,7 +159,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void FindTextSelectsAndMarksTheMatches()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             int before = ctrl.CadImage.Converter.Entities.Count;
             Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnFindText")), f =>
             {
@@ -183,7 +177,7 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void AnnotationsHideAndShowAndTheirSettingsApply()
         {
-            var (form, ctrl) = OpenPlan();
+            var (form, ctrl) = Ui.OpenPlan();
             Measure(form, "alignBtn");
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 10, 0));
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 40));

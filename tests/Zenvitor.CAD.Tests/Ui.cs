@@ -148,10 +148,16 @@ namespace Zenvitor.CAD.Tests
 
         public static CadImageShowCtrl Current(MainForm form) => Drawings(form)[Field<TabControlExtend>(form, "tabControl").SelectedTab.ToolTipText];
 
+        /// <summary>A main window with a copy of the test drawing open.</summary>
+        public static (MainForm, CadImageShowCtrl) OpenPlan()
+        {
+            var form = NewMainForm();
+            return (form, Open(form, CopyOfPlan()));
+        }
+
         /// <summary>Opens a drawing as a guide-view tile click does.</summary>
         public static CadImageShowCtrl Open(MainForm form, string path)
         {
-            Field<GuideView>(form, "guideView1");
             Call(form, "OnThumbBtnClick", path);
             var ctrl = Drawings(form)[path];
             Paint(ctrl.ParPictureBox);

@@ -11,8 +11,8 @@ namespace Zenvitor.CAD
     [DefaultEvent("Click")]
     public class ImageButton : UserControl
     {
-        private bool mouseIsOn;
-        private bool mouseIsDown;
+        protected bool mouseIsOn;
+        protected bool mouseIsDown;
         private Size imageSize = DpiHelper.GetScaledSize(16, 16);
 
         public ImageButton()
@@ -112,19 +112,11 @@ namespace Zenvitor.CAD
 
     /// <summary>
     /// A flat text button with back, border and text colours for the normal, hover and pressed
-    /// states.
+    /// states; the states are ImageButton's.
     /// </summary>
-    [DefaultEvent("Click")]
-    public class FlatButton : Control
+    public class FlatButton : ImageButton
     {
-        private bool mouseIsOn;
-        private bool mouseIsDown;
         private string titleText = "";
-
-        public FlatButton()
-        {
-            this.SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
-        }
 
         public string TitleText
         {
@@ -146,17 +138,8 @@ namespace Zenvitor.CAD
         public Color HoverForeColor { get; set; }
         public Color DownForeColor { get; set; }
 
-        protected override void OnMouseEnter(EventArgs e) { base.OnMouseEnter(e); mouseIsOn = true; Invalidate(); }
-
-        protected override void OnMouseLeave(EventArgs e) { base.OnMouseLeave(e); mouseIsOn = false; Invalidate(); }
-
-        protected override void OnMouseDown(MouseEventArgs e) { base.OnMouseDown(e); mouseIsDown = true; Invalidate(); }
-
-        protected override void OnMouseUp(MouseEventArgs e) { base.OnMouseUp(e); mouseIsDown = false; Invalidate(); }
-
         protected override void OnPaint(PaintEventArgs e)
         {
-            base.OnPaint(e);
             Color back = mouseIsDown ? DownBackColor : mouseIsOn ? HoverBackColor : NormalBackColor;
             Color border = mouseIsDown ? DownBorderColor : mouseIsOn ? HoverBorderColor : NormalBorderColor;
             Color fore = mouseIsDown ? DownForeColor : mouseIsOn ? HoverForeColor : NormalForeColor;
