@@ -134,7 +134,7 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
-        public void PrintDrawsTheDrawingFittedBlackOnWhite()
+        public void PrintAsksForAPrinterAndDrawsTheDrawingFittedBlackOnWhite()
         {
             var form = Ui.NewMainForm();
             var ctrl = Ui.Open(form, Ui.CopyOfPlan());
@@ -158,6 +158,8 @@ namespace Zenvitor.CAD.Tests
                 Assert.True(dark);
             }
             Assert.Equal(Color.Black, ctrl.CadImage.BackgroundColor);
+            var asked = Ui.Dialogs(() => Ui.Key(form, Keys.Control | Keys.P), f => DialogResult.Cancel);
+            Assert.IsNotType<MessageForm>(asked.Single());
             form.Hide();
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using CADImport;
@@ -171,6 +172,35 @@ namespace Zenvitor.CAD.Tests
             var found = Assert.IsType<CADText>(ctrl.CadImage.SelectedEntities.Single());
             Assert.Equal("Door A1", found.Text);
             Assert.Equal(before + 1, ctrl.CadImage.Converter.Entities.Count);
+            form.Hide();
+        }
+
+        [Fact]
+        public void FindTextReadsMultiLineTextsAndBlockAttributes()
+        {
+            string path = Ui.CopyOfPlan();
+            string blocks = "0\nSECTION\n2\nBLOCKS\n0\nBLOCK\n2\nTAG\n0\nATTDEF\n8\n0\n10\n0\n20\n0\n40\n2\n1\n\n2\nROOM\n0\nENDBLK\n0\nENDSEC\n";
+            string more = "0\nMTEXT\n8\n0\n10\n60\n20\n10\n40\n2\n1\nMain\\Phall\n"
+                + "0\nINSERT\n8\n0\n2\nTAG\n10\n20\n20\n30\n66\n1\n0\nATTRIB\n8\n0\n10\n20\n20\n30\n40\n2\n2\nROOM\n1\nStore 7\n0\nSEQEND\n0\nENDSEC\n";
+            string text = File.ReadAllText(path);
+            int entities = text.IndexOf("0\nSECTION\n2\nENTITIES");
+            text = text.Insert(entities, blocks);
+            File.WriteAllText(path, text.Insert(text.LastIndexOf("0\nENDSEC"), more).Replace("0\nENDSEC\n0\nENDSEC\n", "0\nENDSEC\n"));
+            var form = Ui.NewMainForm();
+            var ctrl = Ui.Open(form, path);
+
+            foreach (var search in new[] { "Main hall", "Store 7" })
+            {
+                ctrl.CadImage.ClearSelection();
+                Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnFindText")), f =>
+                {
+                    Ui.Field<FindTextBox>(f, "findTxtBox").Content = search;
+                    Ui.Call(f, "OnFindButtonClick", null, EventArgs.Empty);
+                    return DialogResult.OK;
+                });
+                Assert.Single(ctrl.CadImage.SelectedEntities);
+            }
+            Assert.IsAssignableFrom<CADText>(ctrl.CadImage.SelectedEntities.Single());
             form.Hide();
         }
 
