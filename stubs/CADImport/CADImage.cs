@@ -115,7 +115,6 @@ namespace CADImport
         readonly CADConverter converter;
         internal CADLayouts(CADConverter c) { converter = c; }
         public CADLayout this[int index] => converter.LayoutList[index];
-        public int Count => converter.LayoutList.Count;
     }
 
     public class CADImage
@@ -140,7 +139,8 @@ namespace CADImport
 
         DRect extents = new DRect(0, 100, 100, 0), modelBox = new DRect(0, 100, 100, 0);
         double viewAngle;
-        DPoint rotCenter = new DPoint(50, 50, 0);
+        /// <summary>The view turns about the centre of the drawing.</summary>
+        DPoint RotCenter => new DPoint((modelBox.Left + modelBox.Right) / 2, (modelBox.Top + modelBox.Bottom) / 2, 0);
         internal DRect Extents => extents;
         public double AbsWidth => extents.Width;
         public double AbsHeight => extents.Height;
@@ -170,7 +170,6 @@ namespace CADImport
             Converter = new CADConverter();
             Converter.Layers.Add(new CADLayer { Name = "0", Color = Color.White });
             modelBox = new DRect(0, 100, 100, 0);
-            rotCenter = new DPoint(50, 50, 0);
             viewAngle = 0;
             ViewExtents();
         }
@@ -181,7 +180,6 @@ namespace CADImport
             if (box == null) return;
             double w = Math.Max(box.Width, 1e-6), h = Math.Max(box.Height, 1e-6);
             modelBox = new DRect(box.Left, box.Bottom + h, box.Left + w, box.Bottom);
-            rotCenter = new DPoint(box.Left + w / 2, box.Bottom + h / 2, 0);
             ViewExtents();
         }
 
@@ -411,8 +409,8 @@ namespace CADImport
             ViewExtents();
         }
 
-        internal DPoint ToView(DPoint p) => viewAngle == 0 ? p : p.Rotate(viewAngle, rotCenter);
-        internal DPoint FromView(DPoint p) => viewAngle == 0 ? p : p.Rotate(-viewAngle, rotCenter);
+        internal DPoint ToView(DPoint p) => viewAngle == 0 ? p : p.Rotate(viewAngle, RotCenter);
+        internal DPoint FromView(DPoint p) => viewAngle == 0 ? p : p.Rotate(-viewAngle, RotCenter);
 
         void ViewExtents()
         {

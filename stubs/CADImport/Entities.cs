@@ -32,7 +32,6 @@ namespace CADImport
         internal virtual void Draw(Graphics g, Mapper map, Pen pen, double scale) { }
         /// <summary>Screen-space outline, used for hit tests.</summary>
         internal virtual IEnumerable<PointF[]> Outline(Mapper map) { yield return Points().Select(p => map(p)).ToArray(); }
-        internal virtual double Length => 0;
 
         public virtual CADEntity Clone()
         {
@@ -51,7 +50,6 @@ namespace CADImport
         internal override void SetPoint(int i, DPoint p) { if (i == 0) Point = p; else Point1 = p; }
         internal override void Transform(Func<DPoint, DPoint> f) { Point = f(Point); Point1 = f(Point1); }
         internal override void Draw(Graphics g, Mapper map, Pen pen, double scale) => g.DrawLine(pen, map(Point), map(Point1));
-        internal override double Length => Point.Distance(Point1);
     }
 
     public class CADPolylineBase : CADEntity
@@ -89,16 +87,8 @@ namespace CADImport
         }
         internal override IEnumerable<DPoint> Points() => new[] { Point }.Concat(PolyPoints);
         internal override void SetPoint(int i, DPoint p) { if (i == 0) Point = p; else Radius = Point.Distance(p); }
-        internal override void Transform(Func<DPoint, DPoint> f)
-        {
-            var rim = f(new DPoint(Point.X + Radius, Point.Y, 0));
-            var c = f(Point);
-            Rotated(Math.Atan2(rim.Y - c.Y, rim.X - c.X) * 180 / Math.PI);
-            Point = c;
-        }
-        protected virtual void Rotated(double degrees) { }
+        internal override void Transform(Func<DPoint, DPoint> f) => Point = f(Point);
         internal override IEnumerable<PointF[]> Outline(Mapper map) { yield return PolyPoints.Select(p => map(p)).ToArray(); }
-        internal override double Length => Radius * Math.Abs(Sweep) * Math.PI / 180;
     }
 
     public class CADArc : CADCircle
@@ -108,7 +98,6 @@ namespace CADImport
         public override EntityType EntType => EntityType.ARC;
         protected override double Start => StartAngle;
         protected override double Sweep => (EndAngle - StartAngle + 360) % 360 == 0 ? 360 : (EndAngle - StartAngle + 360) % 360;
-        protected override void Rotated(double degrees) { StartAngle = (StartAngle + degrees) % 360; EndAngle = (EndAngle + degrees) % 360; }
     }
 
     public class CADSpline : CADPolylineBase
@@ -166,16 +155,6 @@ namespace CADImport
                 base.Draw(g, map, p, scale);
             }
         }
-        internal override double Length
-        {
-            get
-            {
-                var o = Outline(p => new PointF((float)p.X, (float)p.Y)).First();
-                double l = 0;
-                for (int i = 1; i < o.Length; i++) l += Math.Sqrt(Math.Pow(o[i].X - o[i - 1].X, 2) + Math.Pow(o[i].Y - o[i - 1].Y, 2));
-                return l;
-            }
-        }
         public override CADEntity Clone()
         {
             var c = (CADPolyLine)base.Clone();
@@ -195,13 +174,6 @@ namespace CADImport
         {
             yield return Point;
             yield return new DPoint(Point.X + Height * 0.6 * Math.Max(1, Text.Length), Point.Y + Height, Point.Z);
-        }
-        internal override void Transform(Func<DPoint, DPoint> f)
-        {
-            var a = f(Point);
-            var b = f(new DPoint(Point.X + 1, Point.Y, 0));
-            Rotation = (Rotation + Math.Atan2(b.Y - a.Y, b.X - a.X) * 180 / Math.PI) % 360;
-            Point = a;
         }
         internal override void Draw(Graphics g, Mapper map, Pen pen, double scale) => DrawString(g, Text, Point, Height, Rotation, map, pen, scale);
 
@@ -271,7 +243,6 @@ namespace CADImport
     public class CADMText : CADInsert
     {
         public override EntityType EntType => EntityType.MTEXT;
-        public string Text => string.Join("\n", Entities.OfType<CADText>().Select(t => t.Text));
     }
 
     public class CADDimension : CADEntity

@@ -56,15 +56,10 @@ namespace Zenvitor.CommUtilities
     {
         public enum enumProductID { CADViewer = 1 }
 
-        public class CommProductInfo
+        /// <summary>The native library's product addresses, with the product's name.</summary>
+        public class CommProductInfo : Native.CommProductInfo
         {
             public string Name { get; set; }
-            public string HomeUrl { get; set; }
-            public string ProductUrl { get; set; }
-            public string ForumUrl { get; set; }
-            public string FAQUrl { get; set; }
-            public string SupportUrl { get; set; }
-            public string StoreUrl { get; set; }
         }
 
         public static bool IsAdsVersion { get; set; }
@@ -271,7 +266,6 @@ namespace Zenvitor.CommUtilities.Native.Passport
     {
         static bool activated;
         public static IntPtr WindowHandle { get; private set; }
-        public static bool IsSignedIn => false;
         public static event Action ActivatedStatusChanged;
 
         public static bool IsActivated

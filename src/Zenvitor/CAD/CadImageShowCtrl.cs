@@ -217,7 +217,6 @@ namespace Zenvitor.CAD
             image.UndoMode = true;
             cadImage = image;
             addEntityOper.EntCreator = new EntitiesCreator(cadPictureBox, image);
-            imageScale = 1;
             DoResize();
         }
 
