@@ -35,11 +35,13 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(under.Y, after.Y, 3);
             Assert.Equal(ctrl.CadImage.visibleArea, ctrl.ParImageRectF.Size);
 
+            Ui.Mouse(box, "Wheel", MouseButtons.None, 300, 150, 120);
             var p = Ui.Screen(ctrl, 40, 20);
             Ui.Mouse(box, "Move", MouseButtons.None, p.X, p.Y);
             Assert.Equal(40, double.Parse(Ui.Field<ToolStripStatusLabel>(form, "statusLabelX").Text.Substring(2)), 0);
             Assert.Equal(20, double.Parse(Ui.Field<ToolStripStatusLabel>(form, "statusLabelY").Text.Substring(2)), 0);
-            Assert.EndsWith("125%", Ui.Field<ToolStripStatusLabel>(form, "statusLabelScale").Text);
+            // 156.25% shows whole, so it fits the label.
+            Assert.Equal(LangEx.Get("Scale") + "156%", Ui.Field<ToolStripStatusLabel>(form, "statusLabelScale").Text);
             form.Hide();
         }
 
@@ -48,12 +50,18 @@ namespace Zenvitor.CAD.Tests
         {
             var (form, ctrl) = Ui.OpenPlan();
             var rotate = Ui.Field<ViewButton>(form, "viewBtnRotate");
+            Ui.Mouse(ctrl.ParPictureBox, "Wheel", MouseButtons.None, 300, 150, 120);
 
             Ui.Click(rotate);
             Assert.Equal(50, ctrl.CadImage.AbsWidth, 6);
             Assert.Equal(100, ctrl.CadImage.AbsHeight, 6);
-            var p = Ui.Screen(ctrl, 50, 25);
-            Assert.Equal(5, ctrl.CadImage.Converter.Entities.Count);
+            // The middle of the bottom line now lies at the middle of the view's right edge, and
+            // the status bar shows the zoom back at 100%.
+            Ui.Paint(ctrl.ParPictureBox);
+            var r = ctrl.ParImageRectF;
+            Ui.LeftClick(ctrl.ParPictureBox, new Point((int)r.Right - 1, (int)(r.Top + r.Height / 2)));
+            Assert.IsType<CADLine>(ctrl.CadImage.SelectedEntities.Single());
+            Assert.Equal(LangEx.Get("Scale") + "100%", Ui.Field<ToolStripStatusLabel>(form, "statusLabelScale").Text);
 
             Ui.Click(rotate);
             Assert.Equal(100, ctrl.CadImage.AbsWidth, 6);

@@ -118,6 +118,8 @@ namespace Zenvitor.CAD.Tests
                 Passport.IsActivated = true;
                 Assert.True(Account.IsActived);
                 Assert.Equal(1, changed);
+                shown = Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnAccount")), f => DialogResult.OK);
+                Assert.Equal(LangEx.Get("AccountStateActivated"), Ui.Message(shown.Single()));
             }
             finally
             {

@@ -154,6 +154,11 @@ namespace Zenvitor.CAD.Tests
             var text = Dimensions(ctrl).Single();
             Assert.Equal("Kitchen", text.TextOverride);
             Assert.Equal(70, text.DefPoint1.X, 0);
+
+            // The measure pop-up opens with no tool picked: a click places nothing.
+            Ui.Click(Ui.Field<ViewButton>(form, "viewBtnMeasure"));
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 20, 10));
+            Assert.Same(text, Dimensions(ctrl).Single());
             form.Hide();
         }
 

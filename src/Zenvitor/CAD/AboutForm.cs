@@ -12,6 +12,7 @@ namespace Zenvitor.CAD
         {
             Size = DpiHelper.GetScaledSize(360, 300);
             Icon = ResMgr.Table.AppIcon;
+            BackColor = Color.FromArgb(50, 50, 50);
             TitleText = LangEx.Get("About");
             PictureBox picLogo = new PictureBox
             {

@@ -42,7 +42,7 @@ namespace Zenvitor.CAD
 
         public static void Display()
         {
-            MessageForm.Show(LangEx.Get("AccountState"), LangEx.Get("Account"), MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageForm.Show(LangEx.Get(IsActived ? "AccountStateActivated" : "AccountState"), LangEx.Get("Account"), MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         public static void Purchase()

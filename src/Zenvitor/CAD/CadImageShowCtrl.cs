@@ -66,6 +66,8 @@ namespace Zenvitor.CAD
             cadPictureBox.MouseUp += (s, e) => { if (cadImage != null) currentOper.HandleMouseUp(e); };
             cadPictureBox.MouseDoubleClick += (s, e) => { if (cadImage != null) currentOper.HandleMouseDoubleClick(e); };
             cadPictureBox.MouseWheel += cadPictureBox_MouseWheel;
+            // Under Mono the wheel goes to the focused control.
+            cadPictureBox.MouseEnter += (s, e) => cadPictureBox.Focus();
             cadPictureBox.SizeChanged += (s, e) => DoResize();
             Controls.Add(cadPictureBox);
 
@@ -281,7 +283,7 @@ namespace Zenvitor.CAD
         private void RaiseStatus(Point mouse)
         {
             DPoint real = CADConst.GetRealPoint(mouse.X, mouse.Y, cadImage, ParImageRectF, true);
-            UpdateCadStatusBar(new PointF((float)real.X, (float)real.Y), string.Format("{0:0.##}%", imageScale * 100));
+            UpdateCadStatusBar(new PointF((float)real.X, (float)real.Y), string.Format("{0:0}%", imageScale * 100));
         }
 
         private void OnOperFinished()
@@ -301,6 +303,7 @@ namespace Zenvitor.CAD
             }
             cadImage.Rotate(angle);
             DoResize();
+            RaiseStatus(Point.Empty);
         }
 
         public void Undo()
@@ -413,11 +416,12 @@ namespace Zenvitor.CAD
         }
 
         /// <summary>
-        /// Shows the measure pop-up; the tool picked there becomes the current operation, and
-        /// closing it without a pick returns to selection.
+        /// Shows the measure pop-up with no tool picked; the tool picked there becomes the current
+        /// operation, and closing it without a pick returns to selection.
         /// </summary>
         public void MeasureCAD(Form owner = null)
         {
+            annOper.AnnOper = AnnotationOperEnum.None;
             MeasureFormChild measure = MeasureFormChild.Instance;
             measure.MeasureOperChanged -= OnMeasureOperChanged;
             measure.MeasureOperChanged += OnMeasureOperChanged;

@@ -776,10 +776,10 @@ namespace Zenvitor.CAD
             this.BackColor = System.Drawing.SystemColors.ButtonFace;
             this.ClientSize = new System.Drawing.Size(1386, 748);
             this.Controls.Add(this.hintContrl1);
-            this.Controls.Add(this.statusStrip);
             this.Controls.Add(this.tabControl);
-            this.Controls.Add(this.pnlTools);
             this.Controls.Add(this.guideView1);
+            this.Controls.Add(this.statusStrip);
+            this.Controls.Add(this.pnlTools);
             this.KeyPreview = true;
             this.Margin = new System.Windows.Forms.Padding(4);
             this.MinimumSize = new System.Drawing.Size(312, 106);

@@ -105,6 +105,8 @@ namespace Zenvitor.CAD
                         // tab; the tab's ToolTipText is what is reported as the document path.
                         TabPageClose(this.SelectedTab.ToolTipText);
                         this.TabPages.Remove(this.SelectedTab);
+                        // Under Mono the page selected after the removal stays hidden.
+                        this.SelectedTab?.Show();
                     }    
                 }
             }

@@ -183,15 +183,13 @@ namespace Zenvitor.CAD
             cadImage.Draw(e.Graphics, drawRect, this.cadPictureBox1);
         }
 
-        protected override void OnPaint(PaintEventArgs e)
+        private void pnlText_Paint(object sender, PaintEventArgs e)
         {
-            base.OnPaint(e);
-
-            // The file name without its extension is drawn centred over the text strip's bounds.
+            // The file name without its extension is drawn centred in the text strip.
             if(!String.IsNullOrEmpty(ImagePath))
             {
                 string title = Path.GetFileNameWithoutExtension(ImagePath);
-                Rectangle textBounds = this.pnlText.Bounds;
+                Rectangle textBounds = this.pnlText.ClientRectangle;
                 e.Graphics.DrawString(title, Fonts.Font12, titleBrush, textBounds, titleFormat);
             }
         }
@@ -276,6 +274,7 @@ namespace Zenvitor.CAD
             this.pnlText.Size = new Size(200, 44);
             this.pnlText.TabIndex = 1;
             this.pnlText.Click += new EventHandler(this.pnlText_Click);
+            this.pnlText.Paint += new PaintEventHandler(this.pnlText_Paint);
             // 
             // cadPictureBox1
             // 
