@@ -186,6 +186,8 @@ namespace CADImport
         public void ChangeDrawMode(DrawGraphicsMode mode, CADPictureBox box) => GraphicsOutMode = mode;
 
         internal bool IsShown(CADEntity e) => e.Visible && Converter.LayerOf(e).Visible;
+        /// <summary>The points shown as markers of a selected entity; only these can be dragged.</summary>
+        static IEnumerable<DPoint> Markers(CADEntity e) => e.Points().Take(16);
 
         internal Mapper MapperFor(RectangleF rect)
         {
@@ -219,7 +221,7 @@ namespace CADImport
                     if (moveTrace != Size.Empty)
                         e.Draw(g, p => { var q = map(p); return new PointF(q.X + moveTrace.Width, q.Y + moveTrace.Height); }, trace, scale);
                     int i = 0;
-                    foreach (var m in e.Points().Take(16))
+                    foreach (var m in Markers(e))
                     {
                         var q = map(m);
                         if (CurrentMarker != null && CurrentMarker.Entity == e && CurrentMarker.Index == i && markerTrace != Size.Empty)
@@ -276,7 +278,7 @@ namespace CADImport
             foreach (var s in SelectedEntities)
             {
                 int i = 0;
-                foreach (var m in s.Points())
+                foreach (var m in Markers(s))
                 {
                     var q = map(m);
                     if (Math.Abs(q.X - x) <= PickPixels && Math.Abs(q.Y - y) <= PickPixels && !(s is CADText) && !(s is CADInsert))
@@ -288,7 +290,8 @@ namespace CADImport
                     i++;
                 }
             }
-            var hit = HitTest(x, y);
+            // A selected entity under the pointer wins over one it covers.
+            var hit = SelectedEntities.FirstOrDefault(e => IsShown(e) && ScreenDistance(e, new PointF(x, y), map) <= PickPixels) ?? HitTest(x, y);
             if (hit == null || !SelectedEntities.Contains(hit))
             {
                 if (!addToSelection) SelectedEntities.Clear();
@@ -431,7 +434,8 @@ namespace CADImport
                 {
                     g.Clear(Color.White);
                     // Clipped: the drawing keeps its on-screen place and the clip rectangle is cut out.
-                    var rect = clip.IsEmpty ? new RectangleF(0, 0, w, h)
+                    // The last pixel row and column take the drawing's right and bottom edges.
+                    var rect = clip.IsEmpty ? new RectangleF(0, 0, w - 1, h - 1)
                         : new RectangleF((float)size.Left - clip.X, (float)size.Top - clip.Y, (float)size.Width, (float)size.Height);
                     var keep = lastRect;
                     Draw(g, rect, null);

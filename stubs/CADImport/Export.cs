@@ -13,7 +13,7 @@ using PdfSharp.Pdf;
 
 namespace CADImport.Export
 {
-    /// <summary>The drawing flattened to polylines and texts in drawing units.</summary>
+    /// <summary>The drawing flattened to polylines and texts in drawing units, turned as the view shows it.</summary>
     internal class Flat
     {
         public readonly List<(PointF[] line, Color color)> Lines = new List<(PointF[], Color)>();
@@ -24,7 +24,7 @@ namespace CADImport.Export
         {
             if (image.Converter.Entities.Count == 0) throw new InvalidOperationException("The drawing has no entities to export.");
             Extents = image.Extents;
-            Mapper id = p => new PointF((float)p.X, (float)p.Y);
+            Mapper id = p => { var v = image.ToView(p); return new PointF((float)v.X, (float)v.Y); };
             foreach (var e in image.Converter.Entities.Where(image.IsShown)) Add(image, e, id, e.Color);
         }
 

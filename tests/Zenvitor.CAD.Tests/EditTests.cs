@@ -116,6 +116,20 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
+        public void DraggingASelectedCircleByItsOutlineMovesItAndKeepsItsRadius()
+        {
+            var (form, ctrl) = Ui.OpenPlan();
+            var circle = (CADCircle)Only<CADCircle>(ctrl.CadImage);
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 25));
+
+            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 40, 25), Ui.Screen(ctrl, 40, 35));
+            Assert.Equal(50, circle.Point.X, 0);
+            Assert.Equal(35, circle.Point.Y, 0);
+            Assert.Equal(10, circle.Radius, 6);
+            form.Hide();
+        }
+
+        [Fact]
         public void ADrawingThatCannotBeReadLeavesAnEmptyTab()
         {
             var form = Ui.NewMainForm();
@@ -203,9 +217,14 @@ namespace Zenvitor.CAD.Tests
             Ui.Key(form, Keys.Control | Keys.C);
             Ui.Key(form, Keys.Control | Keys.V);
             Ui.Pump(500);
-            var copy = image.SelectedEntities.Single();
+            var copy = (CADCircle)image.SelectedEntities.Single();
             Assert.NotSame(circle, copy);
             Assert.Equal(2, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
+            // The copy lies over the original; a drag moves the selected copy.
+            Ui.Paint(ctrl.ParPictureBox);
+            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 40, 25), Ui.Screen(ctrl, 40, 27));
+            Assert.Equal(27, copy.Point.Y, 0);
+            Assert.Equal(25, ((CADCircle)circle).Point.Y, 0);
 
             Ui.Click(Ui.Field<ViewButton>(form, "viewBtnCutCAD"));
             Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 38, 38), Ui.Screen(ctrl, 62, 12));

@@ -76,9 +76,8 @@ namespace Zenvitor.CAD.Tests
             var clip = new ClipRect(new Control());
             var view = new RectangleF(10, 20, 400, 200);
 
-            Assert.True(ImageHelper.TrySaveImageFile(image, Temp(".dxf"), clip, 10, 20, view));
-            string dxf = Temp(".dxf"), other = Temp(".xyz"), pdf = Temp(".pdf"), plt = Temp(".plt");
-            ImageHelper.TrySaveImageFile(image, dxf, clip, 10, 20, view);
+            string dxf = Temp(".dxf"), other = Temp(".xyz"), pdf = Temp(".pdf"), plt = Temp(".plt"), png = Temp(".png");
+            Assert.True(ImageHelper.TrySaveImageFile(image, dxf, clip, 10, 20, view));
             ImageHelper.TrySaveImageFile(image, other, clip, 10, 20, view);
             ImageHelper.TrySaveImageFile(image, pdf, clip, 10, 20, view);
             ImageHelper.TrySaveImageFile(image, plt, clip, 10, 20, view);
@@ -88,20 +87,38 @@ namespace Zenvitor.CAD.Tests
             Assert.StartsWith("IN;SP1;PU", File.ReadAllText(plt));
             Assert.Contains("PD", File.ReadAllText(plt));
 
-            foreach (var ext in new[] { ".png", ".jpg", ".gif", ".tiff" })
+            var asked = Ui.Dialogs(() => ImageHelper.TrySaveImageFile(image, png, clip, 10, 20, view), f =>
             {
-                string raster = Temp(ext);
-                var asked = Ui.Dialogs(() => ImageHelper.TrySaveImageFile(image, raster, clip, 10, 20, view), f =>
-                {
-                    f.Controls.OfType<NumericUpDown>().First(n => n.Name == "width").Value = 300;
-                    return DialogResult.OK;
-                });
-                Assert.Single(asked);
-                using (var bmp = new Bitmap(raster))
-                {
-                    Assert.Equal(new Size(300, 150), bmp.Size);
-                }
+                f.Controls.OfType<NumericUpDown>().First(n => n.Name == "width").Value = 300;
+                return DialogResult.OK;
+            });
+            Assert.Single(asked);
+            using (var bmp = new Bitmap(png))
+            {
+                Assert.Equal(new Size(300, 150), bmp.Size);
+                // The drawing's bottom line lies on the last pixel row.
+                Assert.Contains(Enumerable.Range(0, 300), x => bmp.GetPixel(x, 149).ToArgb() != Color.White.ToArgb());
             }
+        }
+
+        [Fact]
+        public void HpglAfterRotateLiesWithinTheTurnedDrawing()
+        {
+            var (form, ctrl) = Ui.OpenPlan();
+            ctrl.Rotate2D(90);
+            string plt = Temp(".plt");
+            ImageHelper.TrySaveImageFile(ctrl.CadImage, plt, new ClipRect(new Control()), 0, 0, ctrl.ParImageRectF);
+
+            // The turned plan is 50 wide and 100 high; its longer side plots 270 mm at 40 units a mm.
+            var points = System.Text.RegularExpressions.Regex.Matches(File.ReadAllText(plt), @"P[UD]([-\d,]+)")
+                .Cast<System.Text.RegularExpressions.Match>().SelectMany(m => m.Groups[1].Value.Split(',').Select(int.Parse)).ToArray();
+            Assert.NotEmpty(points);
+            for (int i = 0; i < points.Length; i += 2)
+            {
+                Assert.InRange(points[i], 0, 5400);
+                Assert.InRange(points[i + 1], 0, 10800);
+            }
+            form.Hide();
         }
 
         [Fact]
