@@ -44,7 +44,7 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
-        public void CtrlNMakesAnEmptyTempDrawingThatCanBeDrawnOn()
+        public void CtrlNMakesAnEmptyTempDrawingWithALayoutAndAnExtent()
         {
             var form = Ui.NewMainForm();
             Ui.Key(form, Keys.Control | Keys.N);

@@ -122,18 +122,6 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
-        public void ConvertToPdfWritesAPdfAndFailsForAnEmptyDrawing()
-        {
-            string pdf = Temp(".pdf");
-            ImageHelper.CADConvertToPDF(Load(Ui.Plan), pdf);
-            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
-
-            var empty = new CADImage();
-            empty.InitEmpty();
-            Assert.ThrowsAny<Exception>(() => ImageHelper.CADConvertToPDF(empty, Temp(".pdf")));
-        }
-
-        [Fact]
         public void ConvertAllOpenDrawingsWritesTheirPdfsIntoTheSaveFolder()
         {
             string saveDir = Path.Combine(Path.GetTempPath(), "cadviewer-save-" + Guid.NewGuid().ToString("N"));

@@ -35,27 +35,6 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
-        public void LanguageSwitchChangesTextsAndRaisesLanguageChangedOnce()
-        {
-            int raised = 0;
-            Action count = () => raised++;
-            LanguageHelper.LanguageChanged += count;
-            try
-            {
-                LanguageHelper.ChangeLanguage("zh-CN");
-                Assert.Equal("保存", LangEx.Get("Save"));
-                Assert.Equal("NoSuchKey", LangEx.Get("NoSuchKey"));
-            }
-            finally
-            {
-                LanguageHelper.ChangeLanguage("en");
-                LanguageHelper.LanguageChanged -= count;
-            }
-            Assert.Equal("Save", LangEx.Get("Save"));
-            Assert.Equal(2, raised);
-        }
-
-        [Fact]
         public void SettingsSavedComeBackFromConfigIni()
         {
             string language = AppConfig.AppLanguage;

@@ -12,10 +12,13 @@ namespace Zenvitor.CAD.Tests
         public void MainWindowShowsTitledToolbarGuideViewAndTrialWarning()
         {
             var form = Ui.NewMainForm(out var dialogs);
-            var buttons = new[] { "viewBtnOpenFile", "viewBtnSaveFile", "viewBtnOpenLayer", "viewBtnRedo", "viewBtnUndo", "viewBtnMeasure",
-                "viewBtnText", "viewBtnFindText", "viewBtnDelete", "viewBtnDrawLine", "viewBtnDrawPoloy", "viewBtnDrawCircle", "viewBtnShowAnn",
-                "viewBtnSetAnn", "viewBtnCutCAD", "viewBtnRotate", "viewBtnPrint", "viewBtnPDF", "viewBtnInstall", "viewBtnBuy", "viewBtnAccount" };
-            Assert.All(buttons, b => Assert.False(string.IsNullOrEmpty(Ui.Field<ViewButton>(form, b).Title)));
+            // Each title is its key's text in the language table, not the key LangEx falls back to.
+            var buttons = new[] { ("viewBtnOpenFile", "Open"), ("viewBtnSaveFile", "Save"), ("viewBtnOpenLayer", "Layer"), ("viewBtnRedo", "Undo"),
+                ("viewBtnUndo", "Redo"), ("viewBtnMeasure", "Measure"), ("viewBtnText", "Character"), ("viewBtnFindText", "FindCharacter"),
+                ("viewBtnDelete", "Delete"), ("viewBtnDrawLine", "DrawLine"), ("viewBtnDrawPoloy", "DrawPolygon"), ("viewBtnDrawCircle", "DrawCircle"),
+                ("viewBtnShowAnn", "ShowAnnotation"), ("viewBtnSetAnn", "AnnotationInstall"), ("viewBtnCutCAD", "CutCAD"), ("viewBtnRotate", "RotateScreen"),
+                ("viewBtnPrint", "Print"), ("viewBtnPDF", "ConvertPDF"), ("viewBtnInstall", "Settings"), ("viewBtnBuy", "Buy"), ("viewBtnAccount", "Account") };
+            Assert.All(buttons, b => Assert.Equal(LanguageHelper.Table(LanguageHelper.English)[b.Item2], Ui.Field<ViewButton>(form, b.Item1).Title));
             Assert.True(Ui.Field<GuideView>(form, "guideView1").Visible);
             Assert.Contains(dialogs, d => Ui.Message(d) == LangEx.Get("TrialWarning"));
             form.Hide();

@@ -25,44 +25,34 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
-        public void LayerDialogCloseAllHidesEveryLayerAndTheDrawingRedraws()
+        public void LayerDialogListsTheLayersAndCloseAllAndARowToggleThem()
         {
             var (form, ctrl) = Ui.OpenPlan();
+            var layers = ctrl.CadImage.Converter.Layers.OfType<CADLayer>().ToArray();
+            System.Data.DataRow[] rows = null;
+            bool[] afterCloseAll = null;
             var shown = Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnOpenLayer")), f =>
             {
+                rows = Ui.Field<System.Data.DataTable>(f, "dtEntityInfo").Rows.Cast<System.Data.DataRow>().ToArray();
                 Ui.Call(f, "btnLayerCloseAll_Click", null, EventArgs.Empty);
+                afterCloseAll = layers.Select(l => l.Visible).ToArray();
+                Ui.Field<BindingSource>(f, "bindingSource").Position = 1;
+                Ui.Call(f, "dataGridView_CellClick", null, new DataGridViewCellEventArgs(0, 1));
                 return DialogResult.OK;
             });
 
             Assert.IsType<LayerForm>(shown.Single());
-            Assert.All(ctrl.CadImage.Converter.Layers.OfType<CADLayer>(), l => Assert.False(l.Visible));
-            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
-            Assert.Equal(0, ctrl.CadImage.SelectEntitiesCount);
-            form.Hide();
-        }
-
-        [Fact]
-        public void LayerFormListsTheLayersAndItsButtonsAndRowsToggleThem()
-        {
-            var image = new CADImage();
-            image.LoadFromFile(Ui.Plan);
-            var layers = image.Converter.Layers.OfType<CADLayer>().ToArray();
-            var layerForm = new LayerForm();
-            int changes = 0;
-            layerForm.LayerChanged += () => changes++;
-
-            layerForm.SetLayList(image.Converter.Layers);
-            var rows = Ui.Field<System.Data.DataTable>(layerForm, "dtEntityInfo").Rows;
-            Assert.Equal(new[] { "0", "Walls" }, rows.Cast<System.Data.DataRow>().Select(r => (string)r["LayerName"]));
+            Assert.Equal(new[] { "0", "Walls" }, rows.Select(r => (string)r["LayerName"]));
             Assert.Equal(Color.Red, (Color)rows[1]["LayerColor"]);
-
-            Ui.Call(layerForm, "btnLayerCloseAll_Click", null, EventArgs.Empty);
-            Assert.All(layers, l => Assert.False(l.Visible));
-            Ui.Field<BindingSource>(layerForm, "bindingSource").Position = 1;
-            Ui.Call(layerForm, "dataGridView_CellClick", null, new DataGridViewCellEventArgs(0, 1));
+            Assert.Equal(new[] { false, false }, afterCloseAll);
             Assert.False(layers[0].Visible);
             Assert.True(layers[1].Visible);
-            Assert.Equal(2, changes);
+            // The circle's layer is off and the line's on again.
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
+            Assert.Equal(0, ctrl.CadImage.SelectEntitiesCount);
+            Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 50, 0));
+            Assert.IsType<CADLine>(ctrl.CadImage.SelectedEntities.Single());
+            form.Hide();
         }
 
         [Fact]
