@@ -8,26 +8,6 @@ using System.Windows.Forms;
 namespace Zenvitor.CAD
 {
     /// <summary>
-    /// The texts of the current language.
-    /// </summary>
-    public static class LangEx
-    {
-        /// <summary>
-        /// A key missing from the current language falls back to English, then to the key.
-        /// </summary>
-        public static string Get(string key)
-        {
-            string text;
-            if (LanguageHelper.Table(AppConfig.AppLanguage).TryGetValue(key, out text)
-                || LanguageHelper.Table(LanguageHelper.English).TryGetValue(key, out text))
-            {
-                return text;
-            }
-            return key;
-        }
-    }
-
-    /// <summary>
     /// The languages that ship with the program, one table each, and the switch between them.
     /// </summary>
     public static class LanguageHelper

@@ -8,8 +8,8 @@ using log4net;
 namespace Zenvitor.CAD
 {
     /// <summary>
-    /// Toolbar button that paints its own image and caption. The caption colour follows the
-    /// account's activation state.
+    /// Toolbar button that paints its own image and caption. The caption colour follows
+    /// Unlocked, which by default is the account's activation state.
     /// </summary>
     [DefaultEvent("Click")]
     public class MeasureButtonVip : UserControl
@@ -29,7 +29,7 @@ namespace Zenvitor.CAD
             this.UpdateStyles();
 
             // Activation can change while the button is on screen. Repainting re-reads
-            // Account.IsActived for the caption colour.
+            // Unlocked for the caption colour.
             Account.PassportActivatedStatusChanged += new Action(() => { UpdateOrderShow(); });
         }
         /// <summary>
@@ -227,7 +227,7 @@ namespace Zenvitor.CAD
             {
                 SizeF titleSize = e.Graphics.MeasureString(Title, Fonts.Font12);
                 RectangleF titleBounds = new RectangleF(centerX + (centerX - titleSize.Width) / 2, centerY - titleSize.Height / 2, titleSize.Width, titleSize.Height);
-                // The caption is grey once the account is activated and yellow otherwise.
+                // The caption is light grey while Unlocked and yellow otherwise.
                 e.Graphics.DrawString(Title, Fonts.Font12, Unlocked? normalTitleBrush:notVipBrush, titleBounds, titleFormat);
             
             }
