@@ -24,28 +24,28 @@ namespace CADImport.Export
         {
             if (image.Converter.Entities.Count == 0) throw new InvalidOperationException("The drawing has no entities to export.");
             Extents = image.Extents;
-            Mapper id = p => { var v = image.ToView(p); return new PointF((float)v.X, (float)v.Y); };
-            foreach (var e in image.Converter.Entities.Where(image.IsShown)) Add(image, e, id, e.Color);
+            Mapper view = p => { var q = image.ToView(p); return new PointF((float)q.X, (float)q.Y); };
+            foreach (var e in image.Converter.Entities.Where(image.IsShown)) Add(image, e, view, e.Color);
         }
 
-        void Add(CADImage image, CADEntity e, Mapper id, Color inherited)
+        void Add(CADImage image, CADEntity e, Mapper view, Color inherited)
         {
             Color c = e.Color.IsEmpty ? (inherited.IsEmpty ? image.Converter.LayerOf(e).Color : inherited) : e.Color;
             switch (e)
             {
                 case CADInsert ins:
-                    foreach (var child in ins.Entities.Concat(ins.Attribs)) Add(image, child, id, c);
+                    foreach (var child in ins.Entities.Concat(ins.Attribs)) Add(image, child, view, c);
                     break;
                 case CADText t:
-                    Texts.Add((t.Text, id(t.Point), t.Height, c));
+                    Texts.Add((t.Text, view(t.Point), t.Height, c));
                     break;
                 case CADDimension d:
                     var (a, b) = d.DimLine();
-                    Lines.Add((new[] { id(d.DefPoint1), id(a), id(b), id(d.DefPoint2) }, c));
-                    Texts.Add((d.Text, id(a), d.TextHeight, c));
+                    Lines.Add((new[] { view(d.DefPoint1), view(a), view(b), view(d.DefPoint2) }, c));
+                    Texts.Add((d.Text, view(a), d.TextHeight, c));
                     break;
                 default:
-                    foreach (var o in e.Outline(id)) if (o.Length > 1) Lines.Add((o, c));
+                    foreach (var o in e.Outline(view)) if (o.Length > 1) Lines.Add((o, c));
                     break;
             }
         }
