@@ -187,7 +187,7 @@ namespace CADImport
 
         internal bool IsShown(CADEntity e) => e.Visible && Converter.LayerOf(e).Visible;
         /// <summary>The points shown as markers of a selected entity; only these can be dragged.</summary>
-        static IEnumerable<DPoint> Markers(CADEntity e) => e.Points().Take(16);
+        static IEnumerable<DPoint> Markers(CADEntity e) => e is CADCircle c ? c.Grips() : e.Points().Take(16);
 
         internal Mapper MapperFor(RectangleF rect)
         {
@@ -337,7 +337,7 @@ namespace CADImport
             markerTrace = Size.Empty;
             var m = CurrentMarker;
             if (m == null) return;
-            var old = m.Entity.Points().ElementAt(m.Index);
+            var old = Markers(m.Entity).ElementAt(m.Index);
             var now = new DPoint(x, y, old.Z);
             Do(() => m.Entity.SetPoint(m.Index, now), () => m.Entity.SetPoint(m.Index, old));
             CurrentMarker = null;

@@ -161,7 +161,7 @@ namespace CADImport
                 StartPosition = FormStartPosition.CenterParent;
                 var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Left = 40, Top = 80 };
                 var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Left = 130, Top = 80 };
-                Controls.AddRange(new Control[] { new Label { Text = "Width", Left = 12, Top = 14 }, width, new Label { Text = "Height", Left = 12, Top = 46 }, height, ok, cancel });
+                Controls.AddRange(new Control[] { new Label { Text = "Width", Left = 12, Top = 14, Width = 60 }, width, new Label { Text = "Height", Left = 12, Top = 46, Width = 60 }, height, ok, cancel });
                 AcceptButton = ok;
                 CancelButton = cancel;
                 width.ValueChanged += (s, e) => Sync(width, height, 1 / ratio);

@@ -25,7 +25,7 @@ namespace CADImport
 
         public void Loaded(CADConverter converter) { }
 
-        /// <summary>The points that define the entity; selected entities show them as markers.</summary>
+        /// <summary>The points that define the entity.</summary>
         internal virtual IEnumerable<DPoint> Points() { yield break; }
         internal virtual void SetPoint(int index, DPoint p) { }
         internal virtual void Transform(Func<DPoint, DPoint> f) { }
@@ -77,14 +77,13 @@ namespace CADImport
             {
                 var pts = new CADCollection<DPoint>();
                 int n = Math.Max(8, (int)(Math.Abs(Sweep) / 5));
-                for (int i = 0; i <= n; i++)
-                {
-                    double a = (Start + Sweep * i / n) * Math.PI / 180;
-                    pts.Add(new DPoint(Point.X + Radius * Math.Cos(a), Point.Y + Radius * Math.Sin(a), Point.Z));
-                }
+                for (int i = 0; i <= n; i++) pts.Add(At(Start + Sweep * i / n));
                 return pts;
             }
         }
+        DPoint At(double degrees) { double a = degrees * Math.PI / 180; return new DPoint(Point.X + Radius * Math.Cos(a), Point.Y + Radius * Math.Sin(a), Point.Z); }
+        /// <summary>The centre and the points at each quarter of the curve; an arc's two ends are both included.</summary>
+        internal IEnumerable<DPoint> Grips() => new[] { Point }.Concat(Enumerable.Range(0, Sweep == 360 ? 4 : 5).Select(i => At(Start + Sweep * i / 4)));
         internal override IEnumerable<DPoint> Points() => new[] { Point }.Concat(PolyPoints);
         internal override void SetPoint(int i, DPoint p) { if (i == 0) Point = p; else Radius = Point.Distance(p); }
         internal override void Transform(Func<DPoint, DPoint> f) => Point = f(Point);

@@ -122,7 +122,8 @@ namespace Zenvitor.CAD.Tests
             var circle = (CADCircle)Only<CADCircle>(ctrl.CadImage);
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 40, 25));
 
-            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 40, 25), Ui.Screen(ctrl, 40, 35));
+            // Between grips: the outline at 45 degrees.
+            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 57.07, 32.07), Ui.Screen(ctrl, 57.07, 42.07));
             Assert.Equal(50, circle.Point.X, 0);
             Assert.Equal(35, circle.Point.Y, 0);
             Assert.Equal(10, circle.Radius, 6);
@@ -222,7 +223,7 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(2, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
             // The copy lies over the original; a drag moves the selected copy.
             Ui.Paint(ctrl.ParPictureBox);
-            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 40, 25), Ui.Screen(ctrl, 40, 27));
+            Ui.Drag(ctrl.ParPictureBox, MouseButtons.Left, Ui.Screen(ctrl, 57.07, 32.07), Ui.Screen(ctrl, 57.07, 34.07));
             Assert.Equal(27, copy.Point.Y, 0);
             Assert.Equal(25, ((CADCircle)circle).Point.Y, 0);
 
