@@ -186,8 +186,6 @@ namespace CADImport
         public void ChangeDrawMode(DrawGraphicsMode mode, CADPictureBox box) => GraphicsOutMode = mode;
 
         internal bool IsShown(CADEntity e) => e.Visible && Converter.LayerOf(e).Visible;
-        /// <summary>The points shown as markers of a selected entity; only these can be dragged.</summary>
-        static IEnumerable<DPoint> Markers(CADEntity e) => e is CADCircle c ? c.Grips() : e.Points().Take(16);
 
         internal Mapper MapperFor(RectangleF rect)
         {
@@ -221,7 +219,7 @@ namespace CADImport
                     if (moveTrace != Size.Empty)
                         e.Draw(g, p => { var q = map(p); return new PointF(q.X + moveTrace.Width, q.Y + moveTrace.Height); }, trace, scale);
                     int i = 0;
-                    foreach (var m in Markers(e))
+                    foreach (var m in e.Markers())
                     {
                         var q = map(m);
                         if (CurrentMarker != null && CurrentMarker.Entity == e && CurrentMarker.Index == i && markerTrace != Size.Empty)
@@ -278,7 +276,7 @@ namespace CADImport
             foreach (var s in SelectedEntities)
             {
                 int i = 0;
-                foreach (var m in Markers(s))
+                foreach (var m in s.Markers())
                 {
                     var q = map(m);
                     if (Math.Abs(q.X - x) <= PickPixels && Math.Abs(q.Y - y) <= PickPixels && !(s is CADText) && !(s is CADInsert))
@@ -337,7 +335,7 @@ namespace CADImport
             markerTrace = Size.Empty;
             var m = CurrentMarker;
             if (m == null) return;
-            var old = Markers(m.Entity).ElementAt(m.Index);
+            var old = m.Entity.Markers().ElementAt(m.Index);
             var now = new DPoint(x, y, old.Z);
             Do(() => m.Entity.SetPoint(m.Index, now), () => m.Entity.SetPoint(m.Index, old));
             CurrentMarker = null;

@@ -27,6 +27,8 @@ namespace CADImport
 
         /// <summary>The points that define the entity.</summary>
         internal virtual IEnumerable<DPoint> Points() { yield break; }
+        /// <summary>The points shown as markers of a selected entity; only these can be dragged.</summary>
+        internal virtual IEnumerable<DPoint> Markers() => Points().Take(16);
         internal virtual void SetPoint(int index, DPoint p) { }
         internal virtual void Transform(Func<DPoint, DPoint> f) { }
         internal virtual void Draw(Graphics g, Mapper map, Pen pen, double scale) { }
@@ -83,7 +85,7 @@ namespace CADImport
         }
         DPoint At(double degrees) { double a = degrees * Math.PI / 180; return new DPoint(Point.X + Radius * Math.Cos(a), Point.Y + Radius * Math.Sin(a), Point.Z); }
         /// <summary>The centre and the points at each quarter of the curve; an arc's two ends are both included.</summary>
-        internal IEnumerable<DPoint> Grips() => new[] { Point }.Concat(Enumerable.Range(0, Sweep == 360 ? 4 : 5).Select(i => At(Start + Sweep * i / 4)));
+        internal override IEnumerable<DPoint> Markers() => new[] { Point }.Concat(Enumerable.Range(0, Sweep == 360 ? 4 : 5).Select(i => At(Start + Sweep * i / 4)));
         internal override IEnumerable<DPoint> Points() => new[] { Point }.Concat(PolyPoints);
         internal override void SetPoint(int i, DPoint p) { if (i == 0) Point = p; else Radius = Point.Distance(p); }
         internal override void Transform(Func<DPoint, DPoint> f) => Point = f(Point);
