@@ -21,8 +21,9 @@ namespace Quarotec.CAD
         CADPolyLine vPolylineForAngle = new CADPolyLine();
         CADPoint vPoint = new CADPoint();
         /// <summary>
-        /// Running length shared by several modes. Polyline mode adds to it on each click, and the
-        /// preview modes overwrite it with the current rubber-band segment length.
+        /// Running length shared by several modes. Polyline mode starts it from 0 on the first
+        /// click of a path and adds to it on each later click, and the preview modes overwrite it
+        /// with the current rubber-band segment length.
         /// </summary>
         double lengthPoly = 0;
 
@@ -233,6 +234,7 @@ namespace Quarotec.CAD
                 if (pSum == null || pSum == DPoint.Empty)
                 {
                     pSum = GetRealPoint(e.Location.X, e.Location.Y, this.Parent.ParImageRectF, this.Parent.ParCadImage, true);
+                    lengthPoly = 0;
 
                 }
                 else
@@ -297,7 +299,7 @@ namespace Quarotec.CAD
         /// <summary>
         /// Area is measured in three phases. Left clicks add polygon vertices. A right click ends
         /// drawing and sets MeasureAreaFinish. The next left click places the stored perimeter and
-        /// area text at the click point.
+        /// area text at the click point and clears the flag for a new measurement.
         /// </summary>
         public void AddAreaAnnotion(MouseEventArgs e)
         {
@@ -346,6 +348,8 @@ namespace Quarotec.CAD
                     // switched back on.
                     this.Parent.ParCadImage.AddToUndoList(vDimension);
                     this.Parent.ParCadImage.UndoMode = true;
+                    MeasureAreaFinish = false;
+                    pStrart = DPoint.Empty;
                     if (OperFinishedHandler != null)
                         this.OperFinishedHandler();
                 }
@@ -362,13 +366,13 @@ namespace Quarotec.CAD
                     Parent.ParCadImage.RemoveEntity(vDimension2);
                     vDimension2 = null;
                 }
-                // The working polygon is emptied and placed once more so the screen drops it. It
-                // is then set to null, which also stops the move preview.
+                // The working polygon is emptied and placed once more so the screen drops it. A
+                // fresh one waits for the next measurement; MeasureAreaFinish stops the preview.
                 if (vPolylineForArea != null)
                 {
                     vPolylineForArea.Entities.Clear();
                     PlaceEntity(vPolylineForArea, "");
-                    vPolylineForArea = null;
+                    vPolylineForArea = new CADPolyLine();
                 }
                 Parent.ParPictureBox.Invalidate();
 
@@ -382,7 +386,7 @@ namespace Quarotec.CAD
         /// </summary>
         public void AddAreaAnnotionMove(MouseEventArgs e)
         {
-            if (vPolylineForArea == null)
+            if (vPolylineForArea == null || MeasureAreaFinish)
             {
                 return;
             }
@@ -513,12 +517,10 @@ namespace Quarotec.CAD
                     CADArc vArc1 = vSpline as CADArc;
                     CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, vArc1.Point, vArc1.Point, 4 * scale, false);
                     SetMeasureDimensionStyle(vDimension, scale);
-                    // Arc length is the angle span in degrees × π × r / 180. A span of 90 degrees
-                    // with radius 10 gives 15.71.
-                    vDimension.TextOverride = LangEx.Get("ArcLength") + string.Format("{0}", Math.Round(Math.Abs((vArc1.StartAngle - vArc1.EndAngle)) * Math.PI * vArc1.Radius / 180, 2));
-                    // This label goes into the layout looked up by the name "Angle". If no such
-                    // layout exists, PlaceEntity returns false and nothing is added.
-                    PlaceEntity(vDimension, "Angle");
+                    // Arc length is the counterclockwise span from start to end in degrees × π × r /
+                    // 180. A span of 90 degrees with radius 10 gives 15.71, also from 315 to 45.
+                    vDimension.TextOverride = LangEx.Get("ArcLength") + string.Format("{0}", Math.Round((vArc1.EndAngle - vArc1.StartAngle + 360) % 360 * Math.PI * vArc1.Radius / 180, 2));
+                    PlaceEntity(vDimension, "");
 
                 }
             }
@@ -568,6 +570,8 @@ namespace Quarotec.CAD
                     vDimension.TextOverride = AngleResult;
                     this.SetMeasureDimensionStyle(vDimension, scale);
                     this.PlaceEntity(vDimension, "");
+                    MeasureAngleFinish = false;
+                    pStrart = DPoint.Empty;
                     if (OperFinishedHandler != null)
                         this.OperFinishedHandler();
                 }
@@ -588,7 +592,7 @@ namespace Quarotec.CAD
                 {
                     vPolylineForAngle.Entities.Clear();
                     PlaceEntity(vPolylineForAngle, "");
-                    vPolylineForAngle = null;
+                    vPolylineForAngle = new CADPolyLine();
                 }
                 Parent.ParPictureBox.Invalidate();
                 MeasureAngleFinish = true;
@@ -596,7 +600,7 @@ namespace Quarotec.CAD
         }
         private void AddAngleAnnotationMove(MouseEventArgs e)
         {
-            if (vPolylineForAngle == null)
+            if (vPolylineForAngle == null || MeasureAngleFinish)
             {
                 return;
             }

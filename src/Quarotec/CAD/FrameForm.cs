@@ -407,12 +407,16 @@ namespace Quarotec.CAD
         {
             base.OnMouseMove(e);
 
+            // Entering a button clears the other buttons' hover flags, also when no move event
+            // fell between the two buttons.
             if (BtnMinRect.Contains(e.Location))
             {
+                BtnCloseMouseIsOn = BtnRestoreMouseIsOn = BtnMaxMouseIsOn = false;
                 BtnMinMouseIsOn = true;
             }
             else if (BtnMaxRect.Contains(e.Location))
             {
+                BtnCloseMouseIsOn = BtnMinMouseIsOn = false;
                 if (isRestoreOper)
                 {
                     BtnRestoreMouseIsOn = true;
@@ -424,6 +428,7 @@ namespace Quarotec.CAD
             }
             else if (BtnCloseRect.Contains(e.Location))
             {
+                BtnRestoreMouseIsOn = BtnMaxMouseIsOn = BtnMinMouseIsOn = false;
                 BtnCloseMouseIsOn = true;
             }
             else
@@ -500,8 +505,8 @@ namespace Quarotec.CAD
             e.Graphics.DrawString(str,Fonts.Font16, titleStringBrush, strRect, titleFormat);
 
             // 最小化按钮
-            var btnMin = BtnMinMouseIsOn ? ImageMinHover : 
-                BtnMinMouseIsDown ? ImageMinDown : ImageMinNormal;
+            var btnMin = BtnMinMouseIsDown ? ImageMinDown : 
+                BtnMinMouseIsOn ? ImageMinHover : ImageMinNormal;
             if (btnMin != null)
             {
                 // The minimize image is a one-unit-high bar, centred vertically in BtnMinRect: 14
@@ -518,8 +523,8 @@ namespace Quarotec.CAD
             if (isRestoreOper)
             {
                 //还原按钮
-                var btnRes = BtnRestoreMouseIsOn ? ImageRestoreHover :
-                    BtnRestoreMouseIsDown ? ImageRestoreDown : ImageRestoreNormal;
+                var btnRes = BtnRestoreMouseIsDown ? ImageRestoreDown :
+                    BtnRestoreMouseIsOn ? ImageRestoreHover : ImageRestoreNormal;
                 if (btnRes != null)
                 {
                     e.Graphics.DrawImage(btnRes, BtnMaxRect);
@@ -528,7 +533,7 @@ namespace Quarotec.CAD
             else
             {
                 //最大化按钮
-                var btnMax = BtnMaxMouseIsOn ? ImageMaxHover : BtnMaxMouseIsDown ? ImageMaxDown : ImageMaxNormal;
+                var btnMax = BtnMaxMouseIsDown ? ImageMaxDown : BtnMaxMouseIsOn ? ImageMaxHover : ImageMaxNormal;
                 if (btnMax != null)
                 {
                     e.Graphics.DrawImage(btnMax, BtnMaxRect);
@@ -536,8 +541,8 @@ namespace Quarotec.CAD
             }
            
             // 关闭按钮
-            var btnClose = BtnCloseMouseIsOn ? ImageCloseHover : 
-                BtnCloseMouseIsDown ? ImageCloseDown : ImageCloseNormal;
+            var btnClose = BtnCloseMouseIsDown ? ImageCloseDown : 
+                BtnCloseMouseIsOn ? ImageCloseHover : ImageCloseNormal;
             if (btnClose != null)
             {
                 e.Graphics.DrawImage(btnClose, BtnCloseRect);
@@ -603,7 +608,7 @@ namespace Quarotec.CAD
                 shadowForm.Location.X + 1,
                 shadowForm.Location.Y + 1);
 
-            this.Size = DpiHelper.GetScaledSize(shadowForm.Size.Width - 2, shadowForm.Height - 2);
+            this.Size = new Size(shadowForm.Size.Width - 2, shadowForm.Height - 2);
        
             // Refresh paints at once instead of waiting for a queued paint, so the title bar keeps
             // up with the shadow's new size.

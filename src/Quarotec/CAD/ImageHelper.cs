@@ -25,7 +25,11 @@ namespace Quarotec.CAD
             {
                 using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
                 {
-                    System.Drawing.Image img = System.Drawing.Image.FromStream(fs);
+                    // The image reads its stream for as long as it lives, so it gets a copy in
+                    // memory that stays open after the file is closed.
+                    MemoryStream ms = new MemoryStream();
+                    fs.CopyTo(ms);
+                    System.Drawing.Image img = System.Drawing.Image.FromStream(ms);
                     fs.Close();
 
                     return img;
@@ -178,7 +182,7 @@ namespace Quarotec.CAD
             switch (fileFormat)
             {
                 case CADImport.FileFormat.DWG:
-                    return;
+                    throw new NotSupportedException("DWG files cannot be written.");
                 case CADImport.FileFormat.DXF:
                     SaveAsDXF(fileName, cadImage);
                     return;

@@ -1340,7 +1340,7 @@ namespace Quarotec.CAD
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
             CadImageShowCtrl cadImageShow = null;
-            if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
+            if (cadImageShowCtrls.TryGetValue(file, out cadImageShow) && cadImageShow.CadImage != null)
             {
                 cadImageShow.CadImage.ClearMarkers();
                 cadImageShow.CadImage.ClearSelection();

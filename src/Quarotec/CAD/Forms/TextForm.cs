@@ -105,6 +105,7 @@ namespace Quarotec.CAD.Forms
             {
                 components.Dispose();
             }
+            LanguageHelper.LanguageChanged -= OnLanguageChanged;
             base.Dispose(disposing);
         }
 
