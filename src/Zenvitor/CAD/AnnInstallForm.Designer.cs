@@ -21,6 +21,7 @@ namespace Zenvitor.CAD
             {
                 components.Dispose();
             }
+            LanguageHelper.LanguageChanged -= OnLanguageChanged;
             base.Dispose(disposing);
         }
 

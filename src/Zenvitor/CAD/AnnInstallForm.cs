@@ -61,7 +61,7 @@ namespace Zenvitor.CAD
                         if (cad.EntType == EntityType.DIMENSION)
                         {
                             CADDimension dim = cad as CADDimension;
-                            AnnColor = dim.Color;
+                            AnnColor = colorTemp = dim.Color;
                             break;
                         }
                     }
@@ -146,8 +146,9 @@ namespace Zenvitor.CAD
         {
             if (colorDialog1.ShowDialog() == DialogResult.OK)
             {
-                // Saves the colour shown before this accepted pick, and Cancel writes it back. A
-                // dismissed colour dialog leaves both the colour and this saved value unchanged.
+                // Saves the colour shown before this accepted pick, and Cancel writes it back; with
+                // no accepted pick Cancel writes back the drawing's colour. A dismissed colour
+                // dialog leaves both the colour and this saved value unchanged.
                 colorTemp = AnnColor;
                 AnnColor = colorDialog1.Color;
             }
@@ -158,8 +159,8 @@ namespace Zenvitor.CAD
             if (txtTextHeight.Enabled)
             {
                 // The height is read only in manual mode; in automatic mode TextHeight keeps its
-                // earlier value. An empty box gives 0.
-                TextHeight = (String.IsNullOrEmpty(txtTextHeight.Text)) ? 0 : Convert.ToDouble(txtTextHeight.Text);
+                // earlier value. An empty box, or pasted text that is no number, gives 0.
+                TextHeight = double.TryParse(txtTextHeight.Text, out double height) ? height : 0;
             }
 
             // Handlers read AnnColor and TextHeight from the sender. The event starts with an

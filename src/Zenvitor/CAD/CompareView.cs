@@ -76,6 +76,9 @@ namespace Zenvitor.CAD
             }
 
             Image tempLeft, tempRight;
+            // The images shown so far are replaced below, so they are released first.
+            if (leftBox.Image != null) leftBox.Image.Dispose();
+            if (rightBox.Image != null) rightBox.Image.Dispose();
             // The divider's fraction of the client width chooses the branch. Below 50% each box
             // gets a clone and the returned image is disposed; from 50% on, the returned images
             // are assigned directly.
@@ -116,13 +119,14 @@ namespace Zenvitor.CAD
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
+            base.OnMouseMove(e);
             // The divider moves only while dragging and while the pointer is inside the client
             // area, with a strip as wide as the divider kept clear at the bottom and right.
             if (draggingProgressBar && e.Y > 0 && e.Y < (ClientRectangle.Height - compareProgressBar.Width))
             {
                 if (e.X > 0 && e.X <= (ClientRectangle.Width - compareProgressBar.Width))
                 {
-                    compareProgressBar.Left = e.X + compareProgressBar.Width / 2;
+                    compareProgressBar.Left = e.X - compareProgressBar.Width / 2;
                     CompareImage();
                 }
             }
@@ -183,6 +187,9 @@ namespace Zenvitor.CAD
             this.panelRightImage.Name = "panelRightImage";
             this.panelRightImage.TabIndex = 3;
             // 
+            this.Controls.Add(this.compareProgressBar);
+            this.Controls.Add(this.panelLeftImage);
+            this.Controls.Add(this.panelRightImage);
             this.ResumeLayout(false);
 
         }

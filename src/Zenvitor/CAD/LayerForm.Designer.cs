@@ -21,6 +21,7 @@ partial class LayerForm
         {
             components.Dispose();
         }
+        LanguageHelper.LanguageChanged -= OnLanguageChanged;
         base.Dispose(disposing);
     }
 

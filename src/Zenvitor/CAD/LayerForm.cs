@@ -77,6 +77,7 @@ public partial class LayerForm : HintForm
             // truncates 3.5 to 3.
             var cr = new Rectangle(e.CellBounds.X + (e.CellBounds.Width - colorSize.Width) / 2, e.CellBounds.Y + (e.CellBounds.Height - colorSize.Height) / 2, colorSize.Width, colorSize.Height);
             e.Graphics.FillRectangle(brush, cr);
+            brush.Dispose();
             // Stops the grid from also painting the Color value as text over the swatch.
             e.Handled = true;
         }

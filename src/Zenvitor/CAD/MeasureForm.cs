@@ -75,6 +75,7 @@ public class MeasureForm : Form
             if (titleText != value)
             {
                 titleText = value;
+                Invalidate();
             }
         }
     }

@@ -133,6 +133,7 @@ namespace Zenvitor.CAD
 
             DialogResult result;
             result = form.ShowDialog(owner);
+            form.Dispose();
             return result;
         }
         #endregion

@@ -56,10 +56,10 @@ namespace Zenvitor.CAD
             base.OnPaint(pe);
             pe.Graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             pe.Graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBilinear;
-            pe.Graphics.DrawRectangle(borderPen, this.ClientRectangle);
             Rectangle rect = this.ClientRectangle;
              
             pe.Graphics.FillRectangle(backBrush, rect);
+            pe.Graphics.DrawRectangle(borderPen, this.ClientRectangle);
             DrawTabPages(pe.Graphics);
         }
 
@@ -90,7 +90,8 @@ namespace Zenvitor.CAD
         }
         protected override void OnMouseClick(MouseEventArgs e)
         {
-            if (e.Button == MouseButtons.Left)
+            // With no tab left there is no selected tab and no close button to hit.
+            if (e.Button == MouseButtons.Left && this.SelectedIndex >= 0)
             {
                 var pt = e.Location;
                 // Only the selected tab's close rectangle is tested, so clicking another tab's
@@ -117,6 +118,9 @@ namespace Zenvitor.CAD
             if (disposing && (components != null))
             {
                 components.Dispose();
+                backBrush.Dispose();
+                borderPen.Dispose();
+                tabPageBrush.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -110,9 +110,10 @@ namespace Zenvitor.CAD
                         }
                         catch (Exception ex)
                         {
-                            // A load failure is only logged. The new path stays set and the tile
-                            // still repaints with its name.
+                            // A load failure is logged and the half-loaded image dropped. The new
+                            // path stays set and the tile still repaints with its name.
                             log.WarnFormat("Error in thumbBtn load CAD copydata, {0}.", ex.Message);
+                            this.CadImage = null;
                         }
                     }
 
@@ -176,7 +177,7 @@ namespace Zenvitor.CAD
             // to the scaled rectangle before the image is drawn into it.
             if (cadImage == null)
                 return;
-            CadImageOper.ShiftCAD(this.LeftImagePosition, this.TopImagePosition, previousPosition, this.imageScale, this.previousImageScale);
+            CadImageOper.ShiftCAD(ref this.leftImagePosition, ref this.topImagePosition, previousPosition, this.imageScale, ref this.previousImageScale);
             RectangleF drawRect = ImageRectangleF;
             CadImageOper.SetSizePictureBox(new Size((int)drawRect.Width, (int)drawRect.Height), cadPictureBox1, IsImgRectEqualsCadPicSize);
             CadImageOper.SetPictureBoxPosition(new PointF(leftImagePosition, topImagePosition), cadPictureBox1);
@@ -209,7 +210,7 @@ namespace Zenvitor.CAD
 
             if(this.CadImage is CADRasterImage)
             {
-                this.visibleAreaSize = new SizeF((float)cadImage.AbsWidth, (float)cadImage.AbsHeight);
+                this.visibleAreaSize = new SizeF(Math.Min((float)cadImage.AbsWidth, cadPictureBox1.Width), Math.Min((float)cadImage.AbsHeight, cadPictureBox1.Height));
             }
             else
             {
@@ -219,8 +220,8 @@ namespace Zenvitor.CAD
 
             // The dimension that is relatively too long is shrunk. Example: a 200×156 box and a
             // 2:1 vector drawing keep width 200, height becomes 100, and the offsets are 0 and 28.
-            // A raster starts from its own size, which already has this ratio, so it stays
-            // unscaled; its offsets go negative when it is larger than the box.
+            // A raster starts from its own size, cut to the box, so a larger raster is scaled
+            // down to fit and a smaller one stays unscaled.
             if (cadPictureBox1Scale > cadImScale)
                 this.visibleAreaSize.Width = this.visibleAreaSize.Height * cadImScale;
             else if (cadPictureBox1Scale < cadImScale)

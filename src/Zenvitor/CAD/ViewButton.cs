@@ -137,10 +137,9 @@ namespace Zenvitor.CAD
         static int spacingX = DpiHelper.GetScaledValue(10, ScaleXY.X);
         static int spacingY = DpiHelper.GetScaledValue(12, ScaleXY.Y);
         /// <summary>
-        /// Shared by all instances: it holds the height from the most recent UpdateWidth on any
-        /// ViewButton.
+        /// The caption height from this button's last UpdateWidth.
         /// </summary>
-        static int textHeight = 0;
+        int textHeight = 0;
 
         public ViewButton()
             : base()
@@ -218,7 +217,7 @@ namespace Zenvitor.CAD
             {
                 // The caption box spans the full width and a third of the client height. It is
                 // raised above the bottom by the text height plus spacingY.
-                Rectangle titleBounds = new Rectangle(0, this.Bottom - textHeight - spacingY, this.Width, this.ClientRectangle.Height/3);
+                Rectangle titleBounds = new Rectangle(0, this.ClientRectangle.Bottom - textHeight - spacingY, this.Width, this.ClientRectangle.Height/3);
                 // Disabled captions are white. Enabled ones are yellow for IsVip, otherwise
                 // coloured by pressed, hover or normal state, with pressed taking priority.
                 if (this.Enabled)
@@ -263,8 +262,8 @@ namespace Zenvitor.CAD
                 // Measured with a 1000-pixel wrap width, so captions narrower than that stay on
                 // one line. Example: spacingX 10, a 32-pixel image and a 50-pixel caption give a
                 // width of 60.
-                Size textSize = g.MeasureString(Title, this.Font, 1000, titleFormat).ToSize();
-                ViewButton.textHeight = textSize.Height;
+                Size textSize = g.MeasureString(Title, Fonts.Font12, 1000, titleFormat).ToSize();
+                this.textHeight = textSize.Height;
                 this.Width = ViewButton.spacingX + Math.Max(ImageSize.Width, textSize.Width);
             }
             this.Invalidate();
