@@ -28,8 +28,8 @@ namespace Zenvitor.CAD
         string AreaResult, AngleResult;
 
         /// <summary>
-        /// These flags become true on a right click and are never reset here, so after the first
-        /// area or angle measurement each later left click only places the stored result text.
+        /// These flags become true on a right click; the left click that then places the stored
+        /// result text clears them, so the next click starts a new measurement.
         /// </summary>
         bool MeasureAreaFinish = false;
         bool MeasureAngleFinish = false;
@@ -253,6 +253,7 @@ namespace Zenvitor.CAD
                 if (pSum == DPoint.Empty)
                 {
                     pSum = GetRealPoint(e.Location.X, e.Location.Y, Parent.ParImageRectF, Parent.ParCadImage, true);
+                    lengthPoly = 0;
                 }
                 else
                 {
@@ -309,8 +310,8 @@ namespace Zenvitor.CAD
                 DPoint dpt =new DPoint(pSum.X-40,pSum.Y+20, 0);
                 CADDimension dt = new CADDimension(CADDimension.DimensionType.Aligned, dptAdd, dpt, 0 * scale);
                 SetMeasureDimensionStyle(dt, scale);
-                // The total is rounded to two decimals. lengthPoly is not reset here, so a
-                // following path measurement starts from the previous total.
+                // The total is rounded to two decimals; the first click of the next path
+                // starts lengthPoly again from 0.
                 dt.TextOverride = Math.Round(lengthPoly, 2).ToString();
                 PlaceEntity(dt, "");
                 // Clearing all three points makes the next left click begin a new path.
@@ -370,6 +371,8 @@ namespace Zenvitor.CAD
                     // on after it.
                     Parent.ParCadImage.AddToUndoList(dtAdd);
                     Parent.ParCadImage.UndoMode = true;
+                    MeasureAreaFinish = false;
+                    pStrart = DPoint.Empty;
                     if (OperFinishedHandler != null)
                         OperFinishedHandler();
                 }
@@ -377,8 +380,8 @@ namespace Zenvitor.CAD
             else if (e.Button == MouseButtons.Right)
             {
                 // Right click removes both live preview dimensions and empties the polygon, then
-                // drops the reference, which also stops the move handler from drawing more
-                // preview.
+                // takes a fresh one for the next measurement; MeasureAreaFinish stops the move
+                // handler from drawing more preview.
                 if(vDimension1!=null)
                 {
                     Parent.ParCadImage.RemoveEntity(vDimension1);
@@ -394,7 +397,7 @@ namespace Zenvitor.CAD
                 {
                     vPolylineForArea.Entities.Clear();
                     PlaceEntity(vPolylineForArea, "");
-                    vPolylineForArea = null;
+                    vPolylineForArea = new CADPolyLine();
                 }
                 Parent.ParPictureBox.Invalidate();
                 MeasureAreaFinish = true;
@@ -407,7 +410,7 @@ namespace Zenvitor.CAD
         /// </summary>
         private void AddAreaAnnotionMove(MouseEventArgs e)
         {
-            if (vPolylineForArea == null)
+            if (vPolylineForArea == null || MeasureAreaFinish)
                 return;
 
             // The trailing false arguments differ from the click path, so preview points are
@@ -506,7 +509,8 @@ namespace Zenvitor.CAD
 
         /// <summary>
         /// Arc tool: splines get an arc dimension per pair of fit points; a CADArc gets its length
-        /// as |end − start| degrees × π × r / 180. Example: 90° on radius 10 gives 15.71.
+        /// as its counterclockwise sweep from start to end in degrees × π × r / 180. Example: 90°
+        /// on radius 10 gives 15.71, and so does a start of 315° with an end of 45°.
         /// </summary>
         private void AddArcAnnotation(Point pSelect)
         {
@@ -551,10 +555,8 @@ namespace Zenvitor.CAD
                     CADArc ad = ca as CADArc;
                     CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, ad.Point, ad.Point, 4 * scale);
                     SetMeasureDimensionStyle(vDimension, scale);
-                    vDimension.TextOverride = LangEx.Get("ArcLength") + string.Format("{0}", Math.Round(Math.Abs(ad.EndAngle - ad.StartAngle) * Math.PI * ad.Radius / 180, 2));
-                    // This dimension goes to the layout named "Angle"; if no such layout exists
-                    // PlaceEntity returns false and nothing is shown.
-                    PlaceEntity(vDimension, "Angle");
+                    vDimension.TextOverride = LangEx.Get("ArcLength") + string.Format("{0}", Math.Round((ad.EndAngle - ad.StartAngle + 360) % 360 * Math.PI * ad.Radius / 180, 2));
+                    PlaceEntity(vDimension, "");
                 }
                 
             }
@@ -605,6 +607,8 @@ namespace Zenvitor.CAD
                     dtAdd.TextOverride = AngleResult;
                     SetMeasureDimensionStyle(dtAdd, scale);
                     PlaceEntity(dtAdd, "");
+                    MeasureAngleFinish = false;
+                    pStrart = DPoint.Empty;
 
                     if (OperFinishedHandler != null)
                         OperFinishedHandler();
@@ -627,7 +631,7 @@ namespace Zenvitor.CAD
                 {
                     vPolylineForAngle.Entities.Clear();
                     PlaceEntity(vPolylineForAngle, "");
-                    vPolylineForAngle = null;
+                    vPolylineForAngle = new CADPolyLine();
                 }
                 Parent.ParPictureBox.Invalidate();
                 MeasureAngleFinish = true;
@@ -738,7 +742,7 @@ namespace Zenvitor.CAD
         /// </summary>
         private void AddAngleAnnotationMove(MouseEventArgs e)
         {
-            if (vPolylineForAngle == null)
+            if (vPolylineForAngle == null || MeasureAngleFinish)
                 return;
 
             DPoint pt = GetRealPoint(e.X, e.Y, Parent.ParImageRectF, Parent.ParCadImage, false, false);

@@ -13,8 +13,8 @@ namespace Zenvitor.CAD
     /// </summary>
     static class CadImageOper
     {        
-        public static void ShiftCAD(float LeftImagePosition, float TopImagePosition,
-            PointF previousPosition, float ImageScale, float PreviousImageScale)
+        public static void ShiftCAD(ref float LeftImagePosition, ref float TopImagePosition,
+            PointF previousPosition, float ImageScale, ref float PreviousImageScale)
         {
             LeftImagePosition = previousPosition.X - (previousPosition.X -
                                LeftImagePosition) * ImageScale / PreviousImageScale;

@@ -818,7 +818,7 @@ namespace Zenvitor.CAD
                 this.guideView1.Dock = DockStyle.Fill;
             }
 
-            this.hintContrl1.Location = this.PointToClient(new Point((Width - hintContrl1.Width) / 2, (Height - hintContrl1.Height) / 2));
+            this.hintContrl1.Location = new Point((ClientSize.Width - hintContrl1.Width) / 2, (ClientSize.Height - hintContrl1.Height) / 2);
             this.statusStrip.Visible = !this.guideView1.Visible;
             this.ResumeLayout();
             this.Refresh();
@@ -1331,11 +1331,11 @@ namespace Zenvitor.CAD
                 return;
             }
 
-            Task.Factory.StartNew(() =>
+            this.SafeInvokeCallback(() =>
             {
                 string key = this.tabControl.SelectedTab.ToolTipText;
                 CadImageShowCtrl showCtrl;
-                if (this.cadImageShowCtrls.TryGetValue(key, out showCtrl))
+                if (this.cadImageShowCtrls.TryGetValue(key, out showCtrl) && showCtrl.CadImage != null)
                 {
                     showCtrl.CadImage.ClearMarkers();
                     showCtrl.CadImage.ClearSelection();
@@ -1483,36 +1483,31 @@ namespace Zenvitor.CAD
                     saveFile.RestoreDirectory = true;
                     if (saveFile.ShowDialog() == DialogResult.OK)
                     {
-                        List<Task> tasks = new List<Task>();
+                        string pdfFile = saveFile.FileName;
                         if (cadImageShowCtrls.TryGetValue(file, out showCtrl))
                         {
                             if (showCtrl.CadImage != null)
                             {
                                 this.hintContrl1.Visible = true;
-                                // tempTask is the continuation, so WaitAll below waits for the
-                                // conversion and its fault handler together. A conversion fault is
-                                // consumed there, and WaitAll returns normally.
-                                Task tempTask = Task.Factory.StartNew(() =>
+                                // The conversion runs off the UI thread, so the hint paints. Its
+                                // continuation goes back to the UI thread: setting IsOpenFile to
+                                // true hides the hint, then the PDF opens, or a failure is shown.
+                                Task.Factory.StartNew(() =>
                                 {
-                                    ImageHelper.CADConvertToPDF(showCtrl.CadImage, saveFile.FileName);
-                                }).ContinueWith(t =>
+                                    ImageHelper.CADConvertToPDF(showCtrl.CadImage, pdfFile);
+                                }).ContinueWith(t => this.SafeInvokeCallback(() =>
                                 {
+                                    //打开文件
+                                    this.IsOpenFile = true;
                                     if (t.IsFaulted)
                                     {
-                                        this.hintContrl1.Visible = false;
+                                        MessageForm.Show(LangEx.Get("ConvertPDFFAILED"));
                                     }
-                                });
-                                tasks.Add(tempTask);
-                            }
-                            // WaitAll blocks the UI thread until the conversion finishes. Setting
-                            // IsOpenFile to true afterwards hides the conversion hint.
-                            Task.WaitAll(tasks.ToArray());
-                            //打开文件
-
-                            this.IsOpenFile = true;
-                            if (this.IsOpenFile == true)
-                            {
-                                System.Diagnostics.Process.Start(saveFile.FileName);
+                                    else if (this.IsOpenFile == true)
+                                    {
+                                        System.Diagnostics.Process.Start(pdfFile);
+                                    }
+                                }));
                             }
                         }
                     }
@@ -1555,24 +1550,28 @@ namespace Zenvitor.CAD
                 List<Task> tasks = new List<Task>();
                 foreach (var f in filesToAdd)
                 {
-                    // Files load one after another on this task; only the conversions run in
-                    // parallel.
-                    var image = CADImage.CreateImageByExtension(f);
-                    image.LoadFromFile(f);
                     // Output goes to AppConfig.SaveDir under the input's name, so "plan.dwg"
                     // becomes "plan.pdf". Inputs with the same name from different folders map to
                     // the same PDF path.
                     string fileConvert = Path.GetFileNameWithoutExtension(f) + ".pdf";
                     Task tempTask = Task.Factory.StartNew(() =>
                     {
+                        // Each file loads and converts on its own task, so a file that cannot be
+                        // read fails like a failed conversion.
+                        var image = CADImage.CreateImageByExtension(f);
+                        image.LoadFromFile(f);
                         ImageHelper.CADConvertToPDF(image, Path.Combine(AppConfig.SaveDir, fileConvert));
                     }).ContinueWith(t =>
                     {
-                        // Each failed file shows its own message and hides the hint.
+                        // Each failed file shows its own message and hides the hint, on the UI
+                        // thread.
                         if (t.IsFaulted)
                         {
-                            this.hintContrl1.Visible = false;//隐藏
-                            MessageForm.Show(LangEx.Get("ConvertPDFFAILED"));
+                            this.SafeInvokeCallback(() =>
+                            {
+                                this.hintContrl1.Visible = false;//隐藏
+                                MessageForm.Show(LangEx.Get("ConvertPDFFAILED"));
+                            });
                         }
                     });
                     tasks.Add(tempTask);
@@ -1582,7 +1581,7 @@ namespace Zenvitor.CAD
                 // than any single PDF.
                 Task.WaitAll(tasks.ToArray());
                 //文件夹
-                this.IsOpenFile = true;
+                this.SafeInvokeCallback(() => this.IsOpenFile = true);
                 if (this.IsOpenFile == true)
                 {
                     System.Diagnostics.Process.Start(AppConfig.SaveDir);

@@ -284,8 +284,8 @@ namespace Zenvitor.CAD
                     endPoint = new Point(this.centerX, this.centerY);
                 }
                 DPoint newPoint = GetRealPoint(endPoint.X - startPoint.X, endPoint.Y - startPoint.Y, Parent.ParImageRectF, Parent.ParCadImage, !Parent.ParPictureBox.Ortho, false);
-                Parent.ParCadImage.SetNewPosEntitiesExt(newPoint.X, newPoint.Y, newPoint.Z,
-                    Parent.ParPictureBox.CreateGraphics());
+                using (Graphics graph = Parent.ParPictureBox.CreateGraphics())
+                    Parent.ParCadImage.SetNewPosEntitiesExt(newPoint.X, newPoint.Y, newPoint.Z, graph);
 
                 startPoint.X = 0;
                 startPoint.Y = 0;
@@ -344,6 +344,7 @@ namespace Zenvitor.CAD
 
             startPoint.X = centerX - x;
             startPoint.Y = centerY - y;
+            graph.Dispose();
         }
         /// <summary>
         /// Данный код производит анимациюперетаскивания выделенного объекта CAD
@@ -358,6 +359,7 @@ namespace Zenvitor.CAD
             Parent.ParCadImage.DrawMoveEntityTrace(x - centerX, y - centerY, Parent.ParPictureBox);
             startPoint.X = centerX - x;
             startPoint.Y = centerY - y;
+            graph.Dispose();
         }
     }
 }

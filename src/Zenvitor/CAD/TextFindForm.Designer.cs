@@ -10,6 +10,7 @@ namespace Zenvitor.CAD
             {
                 components.Dispose();
             }
+            LanguageHelper.LanguageChanged -= OnLanguageChanged;
             base.Dispose(disposing);
         }
 

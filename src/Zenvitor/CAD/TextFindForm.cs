@@ -27,7 +27,7 @@ namespace Zenvitor.CAD
         private ulong handle;
         /// <summary>
         /// Handle of the CADMText whose lines are being joined into mstr; a different handle starts
-        /// a new string. It carries over between searches.
+        /// a new string. Each search starts it again from 0.
         /// </summary>
         private ulong prevHandle;
         private string mstr;
@@ -37,8 +37,7 @@ namespace Zenvitor.CAD
         private bool isFind;
         private string filePath;
         /// <summary>
-        /// Marker polylines added by searches. Clearing this list does not take them out of the
-        /// layout.
+        /// Marker polylines added by the last search; the next search takes them out of the drawing.
         /// </summary>
         private List<CADEntity> Markers = new List<CADEntity>();
 
@@ -157,11 +156,14 @@ namespace Zenvitor.CAD
         }
         private void findText()
         {
-            // Only this list is emptied; SelectedEntities and earlier markers remain.
+            // A new search drops the last search's markers and matches.
             if (this.Markers != null && this.Markers.Count > 0)
             {//查找文字块替代标记清空
+                this.Markers.ForEach(m => this.cadImage.Converter.Entities.Remove(m));
                 this.Markers.Clear();
+                this.cadImage.ClearSelection();
             }
+            this.prevHandle = 0;
             cadParams = new CADIterate();
             cadParams.matrix = CADMatrix.Identity; //条目矩阵赋值
             // The insert branches in ReadCADEntities run only for entities reached through an
