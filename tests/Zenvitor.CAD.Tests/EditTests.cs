@@ -216,8 +216,8 @@ namespace Zenvitor.CAD.Tests
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
 
             Ui.Key(form, Keys.Control | Keys.C);
+            // Paste runs on the UI thread: the copy is there when the key returns.
             Ui.Key(form, Keys.Control | Keys.V);
-            Ui.Pump(500);
             var copy = (CADCircle)image.SelectedEntities.Single();
             Assert.NotSame(circle, copy);
             Assert.Equal(2, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
@@ -232,7 +232,6 @@ namespace Zenvitor.CAD.Tests
             Assert.Equal(0, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
 
             Ui.Key(form, Keys.Control | Keys.V);
-            Ui.Pump(500);
             Assert.Equal(2, image.Converter.Entities.OfType<CADCircle>().Count(e => e.GetType() == typeof(CADCircle)));
             form.Hide();
         }

@@ -86,6 +86,12 @@ namespace Zenvitor.CAD.Tests
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));
             Assert.StartsWith("IN;SP1;PU", File.ReadAllText(plt));
             Assert.Contains("PD", File.ReadAllText(plt));
+            // DWG cannot be written: the save reports its failure.
+            string dwg = Temp(".dwg");
+            bool savedDwg = true;
+            Assert.Single(Ui.Dialogs(() => savedDwg = ImageHelper.TrySaveImageFile(image, dwg, clip, 10, 20, view), f => DialogResult.OK));
+            Assert.False(savedDwg);
+            Assert.False(File.Exists(dwg));
 
             var asked = Ui.Dialogs(() => ImageHelper.TrySaveImageFile(image, png, clip, 10, 20, view), f =>
             {
@@ -122,6 +128,36 @@ namespace Zenvitor.CAD.Tests
         }
 
         [Fact]
+        public void ConvertingTheCurrentDrawingRunsBehindTheHintAndReportsAFailure()
+        {
+            var form = Ui.NewMainForm();
+            // A new drawing is empty, which the PDF export refuses.
+            Ui.Key(form, Keys.Control | Keys.N);
+            var hint = Ui.Field<HintContrl>(form, "hintContrl1");
+            string pdf = Temp(".pdf");
+            bool hintShown = false;
+
+            var shown = Ui.Dialogs(() =>
+            {
+                Ui.Field<ToolStripMenuItem>(form, "tblConvertPDF").PerformClick();
+                hintShown = hint.Visible;
+                for (int i = 0; i < 100 && hint.Visible; i++) Ui.Pump(100);
+            }, f =>
+            {
+                if (f is MessageForm) return DialogResult.OK;
+                f.Controls.OfType<ComboBox>().Single(c => c.Text == "tempPDF").Text = pdf;
+                Ui.Click(f.Controls.OfType<Button>().Single(b => b.Text == "Save"));
+                return f.DialogResult;
+            });
+
+            Assert.True(hintShown);
+            Assert.False(hint.Visible);
+            Assert.Equal(LangEx.Get("ConvertPDFFAILED"), Ui.Message(shown.OfType<MessageForm>().Single()));
+            Assert.False(File.Exists(pdf));
+            form.Hide();
+        }
+
+        [Fact]
         public void ConvertAllOpenDrawingsWritesTheirPdfsIntoTheSaveFolder()
         {
             string saveDir = Path.Combine(Path.GetTempPath(), "cadviewer-save-" + Guid.NewGuid().ToString("N"));
@@ -129,12 +165,20 @@ namespace Zenvitor.CAD.Tests
             AppConfig.LoadConfig();
             var form = Ui.NewMainForm();
             Ui.Open(form, Ui.CopyOfPlan());
+            // A new drawing has no file to read: its conversion fails and says so.
+            Ui.Key(form, Keys.Control | Keys.N);
+            var hint = Ui.Field<HintContrl>(form, "hintContrl1");
 
-            Ui.Field<ToolStripMenuItem>(form, "tblLotConvertPDF").PerformClick();
-            for (int i = 0; i < 100 && !File.Exists(Path.Combine(saveDir, "plan.pdf")); i++) Ui.Pump(100);
-            Ui.Pump(300);
+            var shown = Ui.Dialogs(() =>
+            {
+                Ui.Field<ToolStripMenuItem>(form, "tblLotConvertPDF").PerformClick();
+                for (int i = 0; i < 100 && (hint.Visible || !File.Exists(Path.Combine(saveDir, "plan.pdf"))); i++) Ui.Pump(100);
+            }, f => DialogResult.OK);
 
             Assert.StartsWith("%PDF", File.ReadAllText(Path.Combine(saveDir, "plan.pdf")));
+            Assert.Equal(LangEx.Get("ConvertPDFFAILED"), Ui.Message(shown.Single()));
+            Assert.False(hint.Visible);
+            Assert.True(Ui.Field<Panel>(form, "pnlTools").Enabled);
             form.Hide();
         }
 

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -21,6 +22,29 @@ namespace Zenvitor.CAD.Tests
             Assert.All(buttons, b => Assert.Equal(LanguageHelper.Table(LanguageHelper.English)[b.Item2], Ui.Field<ViewButton>(form, b.Item1).Title));
             Assert.True(Ui.Field<GuideView>(form, "guideView1").Visible);
             Assert.Contains(dialogs, d => Ui.Message(d) == LangEx.Get("TrialWarning"));
+
+            // A button is as wide as its caption in the font it paints, and the caption keeps the
+            // button's bottom 12 pixels clear, also below the toolbar's top edge.
+            var layers = Ui.Field<ViewButton>(form, "viewBtnOpenLayer");
+            using (var bmp = new Bitmap(layers.Width, layers.Height))
+            {
+                using (var g = Graphics.FromImage(bmp))
+                {
+                    Assert.Equal(g.MeasureString(layers.Title, Fonts.Font12, 1000, Ui.Field<StringFormat>(layers, "titleFormat")).ToSize().Width + 10, layers.Width);
+                    Ui.Call(layers, "OnPaint", new PaintEventArgs(g, layers.ClientRectangle));
+                }
+                Assert.True(layers.Top > 0);
+                var rows = Enumerable.Range(0, layers.Height).Where(y => Enumerable.Range(0, layers.Width).Any(x => bmp.GetPixel(x, y).A > 0)).ToList();
+                Assert.NotEmpty(rows);
+                Assert.True(rows.Max() < layers.Height - 12);
+            }
+
+            // Straight from the minimize button onto close, a click asks to close and does not minimize.
+            Ui.Mouse(form, "Move", MouseButtons.None, form.BtnMinRect.X + 2, form.BtnMinRect.Y + 2);
+            Ui.Mouse(form, "Move", MouseButtons.None, form.BtnCloseRect.X + 2, form.BtnCloseRect.Y + 2);
+            var asked = Ui.Dialogs(() => Ui.Click(form), f => DialogResult.Cancel);
+            Assert.Equal(LangEx.Get("Hint"), asked.Single().Text);
+            Assert.Equal(FormWindowState.Normal, form.WindowState);
             form.Hide();
         }
 

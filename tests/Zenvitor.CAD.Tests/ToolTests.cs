@@ -74,7 +74,11 @@ namespace Zenvitor.CAD.Tests
         [Fact]
         public void LockedMeasureToolsWarnUnactivatedAndMeasureWhenActivated()
         {
-            var (form, ctrl) = Ui.OpenPlan();
+            // The plan's arc turned to run from 315 to 45 degrees, across 0.
+            string path = Ui.CopyOfPlan();
+            File.WriteAllText(path, File.ReadAllText(path).Replace("50\n0\n51\n90\n", "50\n315\n51\n45\n"));
+            var form = Ui.NewMainForm();
+            var ctrl = Ui.Open(form, path);
             var warned = Measure(form, "rediusBtn");
             Assert.Equal(LangEx.Get("TrialWarning"), Ui.Message(warned.Single()));
             Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
@@ -88,6 +92,9 @@ namespace Zenvitor.CAD.Tests
                 Assert.Empty(Measure(form, "rediusBtn"));
                 Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 60, 25));
                 Assert.StartsWith(LangEx.Get("Radius") + "10", Dimensions(ctrl).Single().TextOverride);
+                Assert.Empty(Measure(form, "arcLengthBtn"));
+                Ui.LeftClick(ctrl.ParPictureBox, Ui.Screen(ctrl, 90, 30));
+                Assert.Equal(LangEx.Get("ArcLength") + "15.71", Dimensions(ctrl).Last().TextOverride);
             }
             finally
             {
@@ -133,6 +140,8 @@ namespace Zenvitor.CAD.Tests
         public void TextDialogThenAClickPlacesTheText()
         {
             var (form, ctrl) = Ui.OpenPlan();
+            var languageChanged = typeof(LanguageHelper).GetField("LanguageChanged", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic);
+            int handlers = ((Delegate)languageChanged.GetValue(null)).GetInvocationList().Length;
             Ui.Dialogs(() => Ui.Key(form, Keys.T), f =>
             {
                 Ui.Field<RichTextBox>(f, "richTextBox").Text = "Kitchen";
@@ -143,6 +152,8 @@ namespace Zenvitor.CAD.Tests
 
             var text = Dimensions(ctrl).Single();
             Assert.Equal("Kitchen", text.TextOverride);
+            // The closed dialog no longer listens for language changes.
+            Assert.Equal(handlers, ((Delegate)languageChanged.GetValue(null)).GetInvocationList().Length);
             Assert.Equal(70, text.DefPoint1.X, 0);
 
             // The measure pop-up opens with no tool picked: a click places nothing.
@@ -161,9 +172,11 @@ namespace Zenvitor.CAD.Tests
             {
                 Ui.Field<FindTextBox>(f, "findTxtBox").Content = "Door";
                 Ui.Call(f, "OnFindButtonClick", null, EventArgs.Empty);
+                Ui.Call(f, "OnFindButtonClick", null, EventArgs.Empty);
                 return DialogResult.OK;
             });
 
+            // The second search's marker replaced the first's.
             var found = Assert.IsType<CADText>(ctrl.CadImage.SelectedEntities.Single());
             Assert.Equal("Door A1", found.Text);
             Assert.Equal(before + 1, ctrl.CadImage.Converter.Entities.Count);
@@ -216,15 +229,21 @@ namespace Zenvitor.CAD.Tests
             Assert.True(dimension.Visible);
             Assert.Same(SvgImageHelper.GetImage(Properties.Resources.showAnnNormal, DpiHelper.GetScaledSize(19, 18)), showAnn.ImageNormal);
 
+            double heightBefore = dimension.TextHeight, heightAfterJunk = 0;
             Ui.Dialogs(() => Ui.Click(Ui.Field<ViewButton>(form, "viewBtnSetAnn")), f =>
             {
                 ((AnnInstallForm)f).AnnColor = Color.Lime;
                 var height = Ui.Field<TextBox>(f, "txtTextHeight");
                 height.Enabled = true;
+                // Pasted text that is no number leaves the height as it is.
+                height.Text = "7 mm";
+                Ui.Call(f, "btnConfirm_Click", null, EventArgs.Empty);
+                heightAfterJunk = dimension.TextHeight;
                 height.Text = "7";
                 Ui.Call(f, "btnConfirm_Click", null, EventArgs.Empty);
                 return DialogResult.OK;
             });
+            Assert.Equal(heightBefore, heightAfterJunk);
             Assert.Equal(Color.Lime, dimension.Color);
             Assert.Equal(7, dimension.TextHeight);
             form.Hide();
