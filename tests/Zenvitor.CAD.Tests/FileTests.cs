@@ -111,12 +111,8 @@ namespace Zenvitor.CAD.Tests
             Assert.NotNull(first.CadImage);
             // The tile's text strip shows the drawing's name.
             var strip = Ui.Field<Panel>(first, "pnlText");
-            using (var bmp = new Bitmap(strip.Width, strip.Height))
-            {
-                using (var g = Graphics.FromImage(bmp))
-                    Ui.Call(strip, "OnPaint", new PaintEventArgs(g, strip.ClientRectangle));
+            using (var bmp = Ui.Painted(strip))
                 Assert.Contains(Enumerable.Range(0, strip.Width), x => bmp.GetPixel(x, strip.Height / 2).A > 0);
-            }
             Ui.Click(first);
             Ui.Click(tiles[0]);
             Assert.Equal(path, clicked);

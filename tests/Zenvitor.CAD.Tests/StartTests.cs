@@ -26,13 +26,10 @@ namespace Zenvitor.CAD.Tests
             // A button is as wide as its caption in the font it paints, and the caption keeps the
             // button's bottom 12 pixels clear, also below the toolbar's top edge.
             var layers = Ui.Field<ViewButton>(form, "viewBtnOpenLayer");
-            using (var bmp = new Bitmap(layers.Width, layers.Height))
+            using (var bmp = Ui.Painted(layers))
             {
                 using (var g = Graphics.FromImage(bmp))
-                {
                     Assert.Equal(g.MeasureString(layers.Title, Fonts.Font12, 1000, Ui.Field<StringFormat>(layers, "titleFormat")).ToSize().Width + 10, layers.Width);
-                    Ui.Call(layers, "OnPaint", new PaintEventArgs(g, layers.ClientRectangle));
-                }
                 Assert.True(layers.Top > 0);
                 var rows = Enumerable.Range(0, layers.Height).Where(y => Enumerable.Range(0, layers.Width).Any(x => bmp.GetPixel(x, y).A > 0)).ToList();
                 Assert.NotEmpty(rows);

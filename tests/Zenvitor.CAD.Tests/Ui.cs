@@ -124,9 +124,16 @@ namespace Zenvitor.CAD.Tests
         /// <summary>Paints the control once, as the screen would.</summary>
         public static void Paint(Control c)
         {
-            using (var bmp = new Bitmap(Math.Max(1, c.Width), Math.Max(1, c.Height)))
+            using (Painted(c)) { }
+        }
+
+        /// <summary>What the control paints, on a transparent bitmap of its size.</summary>
+        public static Bitmap Painted(Control c)
+        {
+            var bmp = new Bitmap(Math.Max(1, c.Width), Math.Max(1, c.Height));
             using (var g = Graphics.FromImage(bmp))
                 Call(c, "OnPaint", new PaintEventArgs(g, c.ClientRectangle));
+            return bmp;
         }
 
         /// <summary>The main window, shown, with the start's trial warning answered; returns the dialogs it showed.</summary>
