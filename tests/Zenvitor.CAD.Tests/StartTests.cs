@@ -14,8 +14,8 @@ namespace Zenvitor.CAD.Tests
         {
             var form = Ui.NewMainForm(out var dialogs);
             // Each title is its key's text in the language table, not the key LangEx falls back to.
-            var buttons = new[] { ("viewBtnOpenFile", "Open"), ("viewBtnSaveFile", "Save"), ("viewBtnOpenLayer", "Layer"), ("viewBtnRedo", "Undo"),
-                ("viewBtnUndo", "Redo"), ("viewBtnMeasure", "Measure"), ("viewBtnText", "Character"), ("viewBtnFindText", "FindCharacter"),
+            var buttons = new[] { ("viewBtnOpenFile", "Open"), ("viewBtnSaveFile", "Save"), ("viewBtnOpenLayer", "Layer"), ("viewBtnUndo", "Undo"),
+                ("viewBtnRedo", "Redo"), ("viewBtnMeasure", "Measure"), ("viewBtnText", "Character"), ("viewBtnFindText", "FindCharacter"),
                 ("viewBtnDelete", "Delete"), ("viewBtnDrawLine", "DrawLine"), ("viewBtnDrawPoloy", "DrawPolygon"), ("viewBtnDrawCircle", "DrawCircle"),
                 ("viewBtnShowAnn", "ShowAnnotation"), ("viewBtnSetAnn", "AnnotationInstall"), ("viewBtnCutCAD", "CutCAD"), ("viewBtnRotate", "RotateScreen"),
                 ("viewBtnPrint", "Print"), ("viewBtnPDF", "ConvertPDF"), ("viewBtnInstall", "Settings"), ("viewBtnBuy", "Buy"), ("viewBtnAccount", "Account") };

@@ -63,8 +63,8 @@ namespace Zenvitor.CAD
             this.viewBtnFindText = new ViewButton();
             this.viewBtnText = new ViewButton();
             this.viewBtnMeasure = new ViewButton();
-            this.viewBtnUndo = new ViewButton();
             this.viewBtnRedo = new ViewButton();
+            this.viewBtnUndo = new ViewButton();
             this.viewBtnOpenLayer = new ViewButton();
             this.viewBtnSaveFile = new ViewButton();
             this.viewBtnOpenFile = new ViewButton();
@@ -194,8 +194,8 @@ namespace Zenvitor.CAD
             this.pnlTools.Controls.Add(this.viewBtnFindText);
             this.pnlTools.Controls.Add(this.viewBtnText);
             this.pnlTools.Controls.Add(this.viewBtnMeasure);
-            this.pnlTools.Controls.Add(this.viewBtnUndo);
             this.pnlTools.Controls.Add(this.viewBtnRedo);
+            this.pnlTools.Controls.Add(this.viewBtnUndo);
             this.pnlTools.Controls.Add(this.viewBtnOpenLayer);
             this.pnlTools.Controls.Add(this.viewBtnSaveFile);
             this.pnlTools.Controls.Add(this.viewBtnOpenFile);
@@ -538,22 +538,6 @@ namespace Zenvitor.CAD
             this.viewBtnMeasure.Title = "";
             this.viewBtnMeasure.Click += new System.EventHandler(this.viewBtnMeasure_Click);
             // 
-            // viewBtnUndo
-            // 
-            this.viewBtnUndo.AutoSize = true;
-            this.viewBtnUndo.ImageDown = null;
-            this.viewBtnUndo.ImageHover = null;
-            this.viewBtnUndo.ImageNormal = null;
-            this.viewBtnUndo.ImageSize = new System.Drawing.Size(21, 17);
-            this.viewBtnUndo.IsVip = false;
-            this.viewBtnUndo.Location = new System.Drawing.Point(209, 12);
-            this.viewBtnUndo.Margin = new System.Windows.Forms.Padding(4);
-            this.viewBtnUndo.Name = "viewBtnUndo";
-            this.viewBtnUndo.Size = new System.Drawing.Size(40, 40);
-            this.viewBtnUndo.TabIndex = 8;
-            this.viewBtnUndo.Title = "";
-            this.viewBtnUndo.Click += new System.EventHandler(this.viewBtnUndo_Click);
-            // 
             // viewBtnRedo
             // 
             this.viewBtnRedo.AutoSize = true;
@@ -562,13 +546,29 @@ namespace Zenvitor.CAD
             this.viewBtnRedo.ImageNormal = null;
             this.viewBtnRedo.ImageSize = new System.Drawing.Size(21, 17);
             this.viewBtnRedo.IsVip = false;
-            this.viewBtnRedo.Location = new System.Drawing.Point(171, 12);
+            this.viewBtnRedo.Location = new System.Drawing.Point(209, 12);
             this.viewBtnRedo.Margin = new System.Windows.Forms.Padding(4);
             this.viewBtnRedo.Name = "viewBtnRedo";
             this.viewBtnRedo.Size = new System.Drawing.Size(40, 40);
-            this.viewBtnRedo.TabIndex = 7;
+            this.viewBtnRedo.TabIndex = 8;
             this.viewBtnRedo.Title = "";
             this.viewBtnRedo.Click += new System.EventHandler(this.viewBtnRedo_Click);
+            // 
+            // viewBtnUndo
+            // 
+            this.viewBtnUndo.AutoSize = true;
+            this.viewBtnUndo.ImageDown = null;
+            this.viewBtnUndo.ImageHover = null;
+            this.viewBtnUndo.ImageNormal = null;
+            this.viewBtnUndo.ImageSize = new System.Drawing.Size(21, 17);
+            this.viewBtnUndo.IsVip = false;
+            this.viewBtnUndo.Location = new System.Drawing.Point(171, 12);
+            this.viewBtnUndo.Margin = new System.Windows.Forms.Padding(4);
+            this.viewBtnUndo.Name = "viewBtnUndo";
+            this.viewBtnUndo.Size = new System.Drawing.Size(40, 40);
+            this.viewBtnUndo.TabIndex = 7;
+            this.viewBtnUndo.Title = "";
+            this.viewBtnUndo.Click += new System.EventHandler(this.viewBtnUndo_Click);
             // 
             // viewBtnOpenLayer
             // 
@@ -828,8 +828,8 @@ namespace Zenvitor.CAD
         private System.Windows.Forms.ToolStripMenuItem tblItemOpenHisCAD;
         private ViewButton viewBtnSaveFile;
         private ViewButton viewBtnOpenLayer;
-        private ViewButton viewBtnRedo;
         private ViewButton viewBtnUndo;
+        private ViewButton viewBtnRedo;
         private ViewButton viewBtnMeasure;
         private ViewButton viewBtnText;
         private ViewButton viewBtnFindText;

@@ -187,8 +187,8 @@ namespace Zenvitor.CAD
             e.Graphics.DrawLine(gapPen, viewBtnOpenLayer.Right + 8, (pnlTools.Height - gapSize.Height) / 2
                 , viewBtnOpenLayer.Right + 8, ((pnlTools.Height - gapSize.Height) / 2) + gapSize.Height);
 
-            e.Graphics.DrawLine(gapPen, viewBtnUndo.Right + 8, (pnlTools.Height - gapSize.Height) / 2
-               , viewBtnUndo.Right + 8, ((pnlTools.Height - gapSize.Height) / 2) + gapSize.Height);
+            e.Graphics.DrawLine(gapPen, viewBtnRedo.Right + 8, (pnlTools.Height - gapSize.Height) / 2
+               , viewBtnRedo.Right + 8, ((pnlTools.Height - gapSize.Height) / 2) + gapSize.Height);
 
             e.Graphics.DrawLine(gapPen, viewBtnSetAnn.Right + 8, (pnlTools.Height - gapSize.Height) / 2
                , viewBtnSetAnn.Right + 8, ((pnlTools.Height - gapSize.Height) / 2) + gapSize.Height);
@@ -327,15 +327,15 @@ namespace Zenvitor.CAD
         }
 
         /// <summary>
-        /// viewBtnRedo is titled Undo in OnLanguageChanged and runs Undo; viewBtnUndo likewise runs
-        /// Redo. Go by the handler, not the field name.
+        /// viewBtnUndo shows the pictures named redo in LoadVisualStyles, and viewBtnRedo those
+        /// named undo; each runs the command of its own name.
         /// </summary>
-        private void viewBtnRedo_Click(object sender, EventArgs e)
+        private void viewBtnUndo_Click(object sender, EventArgs e)
         {
             Undo();
         }
 
-        private void viewBtnUndo_Click(object sender, EventArgs e)
+        private void viewBtnRedo_Click(object sender, EventArgs e)
         {
             Redo();
         }
@@ -639,8 +639,8 @@ namespace Zenvitor.CAD
             this.viewBtnOpenFile.Title = LangEx.Get("Open");
             this.viewBtnSaveFile.Title = LangEx.Get("Save");
             this.viewBtnOpenLayer.Title = LangEx.Get("Layer");
-            this.viewBtnRedo.Title = LangEx.Get("Undo");
-            this.viewBtnUndo.Title = LangEx.Get("Redo");
+            this.viewBtnUndo.Title = LangEx.Get("Undo");
+            this.viewBtnRedo.Title = LangEx.Get("Redo");
             this.viewBtnMeasure.Title = LangEx.Get("Measure");
             this.viewBtnText.Title = LangEx.Get("Character");
             this.viewBtnFindText.Title = LangEx.Get("FindCharacter");
@@ -682,11 +682,11 @@ namespace Zenvitor.CAD
             this.viewBtnOpenLayer.SetImages(SvgImageHelper.GetImage("layerNormal", 22, 19),
                 SvgImageHelper.GetImage("layerDown", 22, 19),
                 SvgImageHelper.GetImage("layerHover", 22, 19));
-            this.viewBtnRedo.SetImages(
+            this.viewBtnUndo.SetImages(
                 SvgImageHelper.GetImage("redoNormal", 21, 17),
                 SvgImageHelper.GetImage("redoDown", 21, 17),
                 SvgImageHelper.GetImage("redoHover", 21, 17));
-            this.viewBtnUndo.SetImages(
+            this.viewBtnRedo.SetImages(
                 SvgImageHelper.GetImage("undoNormal", 21, 17),
                 SvgImageHelper.GetImage("undoDown", 21, 17),
                 SvgImageHelper.GetImage("undoHover", 21, 17));
@@ -780,7 +780,7 @@ namespace Zenvitor.CAD
         private void UpdateLayout()
         {
             Control[] vbts = new Control[] { viewBtnOpenFile,viewBtnSaveFile, viewBtnOpenLayer,
-                viewBtnRedo,viewBtnUndo,viewBtnMeasure,viewBtnText,viewBtnFindText,viewBtnDelete,viewBtnDrawLine,
+                viewBtnUndo,viewBtnRedo,viewBtnMeasure,viewBtnText,viewBtnFindText,viewBtnDelete,viewBtnDrawLine,
                 viewBtnDrawPoloy,viewBtnDrawCircle,viewBtnShowAnn,viewBtnSetAnn,viewBtnCutCAD,viewBtnRotate,viewBtnPrint
                 ,viewBtnPDF,viewBtnInstall,viewBtnBuy, viewBtnAccount};
             // Layout is suspended while locations change, and Refresh afterwards repaints the
@@ -795,7 +795,7 @@ namespace Zenvitor.CAD
                 int offset = 8;
                 string name = vbts[i].Name;
 
-                if (name.CompareTo("viewBtnRedo") == 0
+                if (name.CompareTo("viewBtnUndo") == 0
                     || name.CompareTo("viewBtnMeasure") == 0
                     || name.CompareTo("viewBtnCutCAD") == 0)
                 {
@@ -846,7 +846,6 @@ namespace Zenvitor.CAD
             try
             {
                 Win32.CopyDataStruct cds = (Win32.CopyDataStruct)m.GetLParam(typeof(Win32.CopyDataStruct));
-                int cmd = (int)cds.dwData;
                 // The sender's buffer is only valid while this message is being handled, so the
                 // bytes are copied out here, before anything is deferred to the UI queue.
                 byte[] bytes = new byte[cds.cbData];
@@ -1084,10 +1083,7 @@ namespace Zenvitor.CAD
         {
             if (cadImageShowCtrls.ContainsKey(path))
             {
-                CadImageShowCtrl show;
-                cadImageShowCtrls.TryGetValue(path, out show);
                 cadImageShowCtrls.Remove(path);
-                show = null;
             }
             if (cadFiles.Contains(path))
             {
@@ -1097,7 +1093,6 @@ namespace Zenvitor.CAD
             {
                 this.TabPageShow = false;
             }
-            path = null;
         }
 
         /// <summary>
@@ -1457,7 +1452,7 @@ namespace Zenvitor.CAD
             }
             string activeFile = this.tabControl.SelectedTab.ToolTipText;
 
-            CadImageShowCtrl showCtrl = new CadImageShowCtrl();
+            CadImageShowCtrl showCtrl;
             if (this.cadImageShowCtrls.TryGetValue(activeFile, out showCtrl) && null != showCtrl.CadImage)
             {
                 showCtrl.PrintPage();
