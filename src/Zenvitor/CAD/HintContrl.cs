@@ -47,8 +47,6 @@ namespace Zenvitor.CAD
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            DpiHelper.GetScaledValue(14, ScaleXY.X);
-            DpiHelper.GetScaledValue(14, ScaleXY.Y);
             ControlPaint.DrawBorder(e.Graphics, this.ClientRectangle, colorBorder, ButtonBorderStyle.Solid);
 
             var rectCaption = TitleBarRect;

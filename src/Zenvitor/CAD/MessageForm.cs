@@ -164,8 +164,6 @@ namespace Zenvitor.CAD
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
-            int iconWidth = DpiHelper.GetScaledValue(14, ScaleXY.X);
-            int iconHeight = DpiHelper.GetScaledValue(14, ScaleXY.Y);
 
             ControlPaint.DrawBorder(e.Graphics, ClientRectangle, colorBorder, ButtonBorderStyle.Solid); //画外框
             

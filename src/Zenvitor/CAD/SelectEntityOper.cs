@@ -326,9 +326,6 @@ namespace Zenvitor.CAD
         /// </summary>
         private void ChangeMarkerPosition(int x, int y)
         {
-            //получаем от picBox объект Graphics
-            Graphics graph = Parent.ParPictureBox.CreateGraphics();
-
             // The preview is drawn again at its previous offset before it is drawn at the new one.
             // endPoint is recorded only on the first move of a drag.
             if (startPoint.X != 0 || startPoint.Y != 0)
@@ -344,22 +341,18 @@ namespace Zenvitor.CAD
 
             startPoint.X = centerX - x;
             startPoint.Y = centerY - y;
-            graph.Dispose();
         }
         /// <summary>
         /// Данный код производит анимациюперетаскивания выделенного объекта CAD
         /// </summary>
         private void ChangeEntityPositionExt(int x, int y)
         {
-            Graphics graph = Parent.ParPictureBox.CreateGraphics();
-
             // -startPoint equals the last drawn offset. Example: press at x=100, move to 130 draws
             // +30 and stores -30; the next move draws +30 again, then the new offset.
             Parent.ParCadImage.DrawMoveEntityTrace(-startPoint.X, -startPoint.Y, Parent.ParPictureBox);
             Parent.ParCadImage.DrawMoveEntityTrace(x - centerX, y - centerY, Parent.ParPictureBox);
             startPoint.X = centerX - x;
             startPoint.Y = centerY - y;
-            graph.Dispose();
         }
     }
 }
