@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Zenvitor.WinApi.User32;
 
 namespace Zenvitor.CAD;
 
@@ -115,7 +116,7 @@ public class MeasureForm : Form
         // caption press, so the whole borderless window drags. Capture is released first so the
         // system can take the mouse.
         ReleaseCapture();
-        SendMessage(Handle, 0xa1, HTCAPTION, 0);
+        SendMessage(Handle, WindowMessage.WM_NCLBUTTONDOWN, HTCAPTION, 0);
     }
 
     protected override void OnMouseMove(MouseEventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
+using Zenvitor.WinApi.User32;
 
 namespace Zenvitor.CAD {
     public class ShadowForm : Form {
@@ -69,10 +70,10 @@ namespace Zenvitor.CAD {
             base.OnMouseDown(e);
             ReleaseCapture();
             // ReleaseCapture must come first: the mouse-down leaves this form holding capture, and
-            // Windows would not start its own resize loop while it is held. 0xA1 is the non-client
-            // left-button-down message, sent with the hit-test code so Windows resizes as if an
+            // Windows would not start its own resize loop while it is held. The non-client
+            // left-button-down message is sent with the hit-test code so Windows resizes as if an
             // edge were grabbed. A code of 0 means the pointer is on no edge, so nothing is sent.
-            if (mResult != 0) SendMessage(this.Handle, 0xA1, mResult , 0);
+            if (mResult != 0) SendMessage(this.Handle, WindowMessage.WM_NCLBUTTONDOWN, mResult , 0);
         }
 
         protected override void OnMouseMove(MouseEventArgs e) {
