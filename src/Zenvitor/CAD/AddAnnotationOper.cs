@@ -665,8 +665,6 @@ namespace Zenvitor.CAD
             {
                 case 0: //L1与L2都平行x轴
                     {
-                        double x = lineFirstStar.X;
-                        double y = lineSecondStar.X;
                         return DPoint.Empty;   // nobusiness
                     }
                 case 1://L1存在而L2平行x轴
@@ -869,9 +867,8 @@ namespace Zenvitor.CAD
         {
             CADCollection<DPoint> PolyPointsAdd = PolyPoints.Clone() as CADCollection<DPoint>;
             PolyPointsAdd.Add(PolyPoints[0]);
-            double lAreadl = 0;
-            double la = 0;
-            double lb = 0;
+            double sumXY = 0;
+            double sumYX = 0;
             int Pointcount = PolyPointsAdd.Count;
 
             for (int i = 0; i < Pointcount - 1; i++)
@@ -879,11 +876,10 @@ namespace Zenvitor.CAD
                 CAD2DPoint t2dp = (CAD2DPoint)PolyPointsAdd[i];
 
                 CAD2DPoint t2dp2 = (CAD2DPoint)PolyPointsAdd[i + 1];
-                lAreadl += t2dp.X * t2dp2.Y;
-                lb += t2dp.Y * t2dp2.X;
+                sumXY += t2dp.X * t2dp2.Y;
+                sumYX += t2dp.Y * t2dp2.X;
             }
-            la += Math.Abs(lAreadl - lb) / 2;
-            return la;
+            return Math.Abs(sumXY - sumYX) / 2;
         }
         #endregion
 
@@ -900,7 +896,7 @@ namespace Zenvitor.CAD
         }
 
         /// <summary>
-        /// Unused by the code shown here.
+        /// Not called anywhere.
         /// </summary>
         private void AddEntToSection(CADImport.FaceModule.ConvSection aSection, CADEntity aEntity)
         {

@@ -59,10 +59,10 @@ namespace Zenvitor.CAD
             {
                 // Polyline never counts as creating a new entity, whether or not an image is
                 // loaded.
-                bool flag1 = this.addEntity == CreatorType.Polyline;
+                bool isPolyline = this.addEntity == CreatorType.Polyline;
 
-                if (Parent.ParCadImage == null && flag1) { return false; }
-                else if (Parent.ParCadImage != null && flag1) { return false; }
+                if (Parent.ParCadImage == null && isPolyline) { return false; }
+                else if (Parent.ParCadImage != null && isPolyline) { return false; }
                 
                 // Any other type except None enables creation.
                 return this.addEntity != CreatorType.None;

@@ -40,8 +40,8 @@ namespace Zenvitor.CAD
             this.labCurrentColor = new System.Windows.Forms.Label();
             this.gBoxAnnTextHeight = new System.Windows.Forms.GroupBox();
             this.txtTextHeight = new System.Windows.Forms.TextBox();
-            this.rBtnHandMovement = new System.Windows.Forms.RadioButton();
-            this.rBtnselfMotion = new System.Windows.Forms.RadioButton();
+            this.rBtnManual = new System.Windows.Forms.RadioButton();
+            this.rBtnAutomatic = new System.Windows.Forms.RadioButton();
             this.btnCancle = new System.Windows.Forms.Button();
             this.btnConfirm = new System.Windows.Forms.Button();
             this.colorDialog1 = new System.Windows.Forms.ColorDialog();
@@ -110,8 +110,8 @@ namespace Zenvitor.CAD
             // 
             this.gBoxAnnTextHeight.BackColor = System.Drawing.Color.Transparent;
             this.gBoxAnnTextHeight.Controls.Add(this.txtTextHeight);
-            this.gBoxAnnTextHeight.Controls.Add(this.rBtnHandMovement);
-            this.gBoxAnnTextHeight.Controls.Add(this.rBtnselfMotion);
+            this.gBoxAnnTextHeight.Controls.Add(this.rBtnManual);
+            this.gBoxAnnTextHeight.Controls.Add(this.rBtnAutomatic);
             this.gBoxAnnTextHeight.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(102)))), ((int)(((byte)(102)))), ((int)(((byte)(102)))));
             this.gBoxAnnTextHeight.Location = new System.Drawing.Point(10, 168);
             this.gBoxAnnTextHeight.Name = "gBoxAnnTextHeight";
@@ -128,30 +128,30 @@ namespace Zenvitor.CAD
             this.txtTextHeight.TabIndex = 2;
             this.txtTextHeight.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.txtTextHeight_KeyPress);
             // 
-            // rBtnHandMovement
+            // rBtnManual
             // 
-            this.rBtnHandMovement.AutoSize = true;
-            this.rBtnHandMovement.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.rBtnHandMovement.Location = new System.Drawing.Point(209, 31);
-            this.rBtnHandMovement.Name = "rBtnHandMovement";
-            this.rBtnHandMovement.Size = new System.Drawing.Size(59, 16);
-            this.rBtnHandMovement.TabIndex = 1;
-            this.rBtnHandMovement.TabStop = true;
-            this.rBtnHandMovement.Text = "Manual";
-            this.rBtnHandMovement.UseVisualStyleBackColor = true;
-            this.rBtnHandMovement.CheckedChanged += new System.EventHandler(this.rBtnHandMovement_CheckedChanged);
+            this.rBtnManual.AutoSize = true;
+            this.rBtnManual.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.rBtnManual.Location = new System.Drawing.Point(209, 31);
+            this.rBtnManual.Name = "rBtnManual";
+            this.rBtnManual.Size = new System.Drawing.Size(59, 16);
+            this.rBtnManual.TabIndex = 1;
+            this.rBtnManual.TabStop = true;
+            this.rBtnManual.Text = "Manual";
+            this.rBtnManual.UseVisualStyleBackColor = true;
+            this.rBtnManual.CheckedChanged += new System.EventHandler(this.rBtnManual_CheckedChanged);
             // 
-            // rBtnselfMotion
+            // rBtnAutomatic
             // 
-            this.rBtnselfMotion.AutoSize = true;
-            this.rBtnselfMotion.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
-            this.rBtnselfMotion.Location = new System.Drawing.Point(20, 30);
-            this.rBtnselfMotion.Name = "rBtnselfMotion";
-            this.rBtnselfMotion.Size = new System.Drawing.Size(77, 16);
-            this.rBtnselfMotion.TabIndex = 0;
-            this.rBtnselfMotion.TabStop = true;
-            this.rBtnselfMotion.Text = "Automatic";
-            this.rBtnselfMotion.UseVisualStyleBackColor = true;
+            this.rBtnAutomatic.AutoSize = true;
+            this.rBtnAutomatic.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.rBtnAutomatic.Location = new System.Drawing.Point(20, 30);
+            this.rBtnAutomatic.Name = "rBtnAutomatic";
+            this.rBtnAutomatic.Size = new System.Drawing.Size(77, 16);
+            this.rBtnAutomatic.TabIndex = 0;
+            this.rBtnAutomatic.TabStop = true;
+            this.rBtnAutomatic.Text = "Automatic";
+            this.rBtnAutomatic.UseVisualStyleBackColor = true;
             // 
             // btnCancle
             // 
@@ -221,8 +221,8 @@ namespace Zenvitor.CAD
         private Label labCurrentColor;
         private Button btnCancle;
         private Button btnConfirm;
-        private RadioButton rBtnselfMotion;
-        private RadioButton rBtnHandMovement;
+        private RadioButton rBtnAutomatic;
+        private RadioButton rBtnManual;
         private Label labChooseColor;
         private ColorDialog colorDialog1;
         private Panel pnlColor;

@@ -89,8 +89,8 @@ namespace Zenvitor.CAD
             labCurrentColor.Text = LangEx.Get("CurrentColor");
             labChooseColor.Text = LangEx.Get("ChooseColor");
 
-            rBtnselfMotion.Text = LangEx.Get("Automatic");
-            rBtnHandMovement.Text = LangEx.Get("Manual");
+            rBtnAutomatic.Text = LangEx.Get("Automatic");
+            rBtnManual.Text = LangEx.Get("Manual");
 
             btnCancle.Text = LangEx.Get("Cancle");
             btnConfirm.Text = LangEx.Get("Confirm");
@@ -113,9 +113,9 @@ namespace Zenvitor.CAD
             // Every showing starts in automatic mode. The next line sets the text box state
             // directly, because CheckedChanged on the manual button fires only when its state
             // actually changes.
-            rBtnselfMotion.Checked = true;
+            rBtnAutomatic.Checked = true;
 
-            txtTextHeight.Enabled = rBtnHandMovement.Checked;
+            txtTextHeight.Enabled = rBtnManual.Checked;
 
             UpdateLayout();
             this.SizeChanged += (c, f) =>
@@ -130,8 +130,8 @@ namespace Zenvitor.CAD
             labChooseColor.Location = new Point(pnlColor.Right + 60, labCurrentColor.Location.Y);
             imgBtnColorChoose.Location = new Point(labChooseColor.Right, (gBoxAnnColor.Height - imgBtnColorChoose.Height) / 2);
 
-            rBtnHandMovement.Location = new Point(rBtnselfMotion.Right + 95, rBtnselfMotion.Location.Y);
-            txtTextHeight.Location = new Point(rBtnHandMovement.Right, (gBoxAnnTextHeight.Height - txtTextHeight.Height) / 2);
+            rBtnManual.Location = new Point(rBtnAutomatic.Right + 95, rBtnAutomatic.Location.Y);
+            txtTextHeight.Location = new Point(rBtnManual.Right, (gBoxAnnTextHeight.Height - txtTextHeight.Height) / 2);
 
             // The button panel is split into two halves with one button centred in each. Example:
             // a 480 x 79 panel with 75 x 23 buttons puts Cancel at (82, 28) and Confirm at (322,
@@ -184,9 +184,9 @@ namespace Zenvitor.CAD
             }
         }
 
-        private void rBtnHandMovement_CheckedChanged(object sender, EventArgs e)
+        private void rBtnManual_CheckedChanged(object sender, EventArgs e)
         {
-            txtTextHeight.Enabled = rBtnHandMovement.Checked;
+            txtTextHeight.Enabled = rBtnManual.Checked;
         }
 
     }

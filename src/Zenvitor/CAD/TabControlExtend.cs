@@ -65,8 +65,6 @@ namespace Zenvitor.CAD
 
         private void DrawTabPages(Graphics graphics)
         {
-            // Mouse position is read but not used by the drawing below.
-            var p = this.PointToClient(Control.MousePosition);
             for (int i = 0; i < this.TabCount; i++)
             {
                 var tp = this.TabPages[i];
@@ -80,12 +78,12 @@ namespace Zenvitor.CAD
                 // vertically; this must match the hit rectangle built in OnMouseClick.
                 Rectangle closeRect = new Rectangle(tr.X + gripperLength, tr.Y + (tr.Height / 2 - btnSize.Height / 2), btnSize.Width, btnSize.Height);
                 graphics.DrawImage(ImageCloseNormal, closeRect);
-                var tementStr = graphics.MeasureString(tp.Text, Fonts.Font12);
+                var titleSize = graphics.MeasureString(tp.Text, Fonts.Font12);
                 // Title starts after two gripper lengths plus the button width and gets a fixed
                 // scaled width of 150 minus that offset, independent of ItemSize.
-                RectangleF tementRectF = new RectangleF(tr.X + 2 * gripperLength + closeRect.Width, tr.Y + (tr.Height - tementStr.Height) / 2,
-                    DpiHelper.GetScaledValue(150, ScaleXY.X) - 2 * gripperLength - closeRect.Width, tementStr.Height);
-                graphics.DrawString(tp.Text, tp.Font, Brushes.White, tementRectF, tabStrFormat);
+                RectangleF titleRectF = new RectangleF(tr.X + 2 * gripperLength + closeRect.Width, tr.Y + (tr.Height - titleSize.Height) / 2,
+                    DpiHelper.GetScaledValue(150, ScaleXY.X) - 2 * gripperLength - closeRect.Width, titleSize.Height);
+                graphics.DrawString(tp.Text, tp.Font, Brushes.White, titleRectF, tabStrFormat);
             }
         }
         protected override void OnMouseClick(MouseEventArgs e)
