@@ -175,11 +175,7 @@ namespace Quarotec.CAD
         {
             if (cadImageShowCtrls.ContainsKey(path))
             {
-                CadImageShowCtrl cadImageShow;
-                cadImageShowCtrls.TryGetValue(path, out cadImageShow);
                 cadImageShowCtrls.Remove(path);
-                cadImageShow = null;
-
             }
 
             if (cadFiles.Contains(path))
@@ -191,7 +187,6 @@ namespace Quarotec.CAD
             {
                 TabPageShow = false;
             }
-            path = null;
         }
 
 
@@ -233,7 +228,7 @@ namespace Quarotec.CAD
         private void pnlTools_Paint(object sender, PaintEventArgs e)
         {
             e.Graphics.DrawLine(gapPen, viewBtnOpenLayer.Right + 20, (pnlTools.Height - gapSize.Height) / 2, viewBtnOpenLayer.Right + 20, (pnlTools.Height - gapSize.Height) / 2 + gapSize.Height);
-            e.Graphics.DrawLine(gapPen, viewBtnUndo.Right + 20, (pnlTools.Height - gapSize.Height) / 2, viewBtnUndo.Right + 20, (pnlTools.Height - gapSize.Height) / 2 + gapSize.Height);
+            e.Graphics.DrawLine(gapPen, viewBtnRedo.Right + 20, (pnlTools.Height - gapSize.Height) / 2, viewBtnRedo.Right + 20, (pnlTools.Height - gapSize.Height) / 2 + gapSize.Height);
             e.Graphics.DrawLine(gapPen, viewBtnSetAnn.Right + 20, (pnlTools.Height - gapSize.Height) / 2, viewBtnSetAnn.Right + 20, (pnlTools.Height - gapSize.Height) / 2 + gapSize.Height);
         }
         #endregion
@@ -253,8 +248,8 @@ namespace Quarotec.CAD
             this.viewBtnOpenFile.Title = LangEx.Get("Open");
             this.viewBtnSaveFile.Title = LangEx.Get("Save");
             this.viewBtnOpenLayer.Title = LangEx.Get("Layer");
-            this.viewBtnRedo.Title = LangEx.Get("Undo");
-            this.viewBtnUndo.Title = LangEx.Get("Redo");
+            this.viewBtnUndo.Title = LangEx.Get("Undo");
+            this.viewBtnRedo.Title = LangEx.Get("Redo");
             this.viewBtnMeasure.Title = LangEx.Get("Measure");
             this.viewBtnText.Title = LangEx.Get("Character");
             this.viewBtnFindText.Title = LangEx.Get("FindCharacter");
@@ -303,13 +298,13 @@ namespace Quarotec.CAD
                                            SvgImageHelper.GetImage(Resources.layerHover, DpiHelper.GetScaledSize(19, 18))
                                            );
 
-            this.viewBtnRedo.imageSize = DpiHelper.GetScaledSize(19, 18);
-            this.viewBtnRedo.SetImages(SvgImageHelper.GetImage(Resources.redoNormal, DpiHelper.GetScaledSize(19, 18)),
+            this.viewBtnUndo.imageSize = DpiHelper.GetScaledSize(19, 18);
+            this.viewBtnUndo.SetImages(SvgImageHelper.GetImage(Resources.redoNormal, DpiHelper.GetScaledSize(19, 18)),
                                            SvgImageHelper.GetImage(Resources.redoDown, DpiHelper.GetScaledSize(19, 18)),
                                             SvgImageHelper.GetImage(Resources.redoHover, DpiHelper.GetScaledSize(19, 18)));
 
-            this.viewBtnUndo.ImageSize = DpiHelper.GetScaledSize(19, 18);
-            this.viewBtnUndo.SetImages(SvgImageHelper.GetImage(Resources.undoNormal, DpiHelper.GetScaledSize(19, 18)),
+            this.viewBtnRedo.ImageSize = DpiHelper.GetScaledSize(19, 18);
+            this.viewBtnRedo.SetImages(SvgImageHelper.GetImage(Resources.undoNormal, DpiHelper.GetScaledSize(19, 18)),
                                            SvgImageHelper.GetImage(Resources.undoDown, DpiHelper.GetScaledSize(19, 18)),
                                                SvgImageHelper.GetImage(Resources.undoHover, DpiHelper.GetScaledSize(19, 18)));
 
@@ -412,7 +407,6 @@ namespace Quarotec.CAD
         /// </summary>
         private void UpdateLayout()
         {
-            int border = DpiHelper.GetScaledValue(23, ScaleXY.X);
             this.SuspendLayout();
             // Each button is centred vertically. With the 64-pixel panel and 40-pixel buttons, 32
             // - 20 = 12, the same Y the designer uses.
@@ -422,9 +416,9 @@ namespace Quarotec.CAD
             this.viewBtnSaveFile.Location = new Point(viewBtnOpenFile.Right + 20, imageCenter - viewBtnSaveFile.Height / 2);
             this.viewBtnOpenLayer.Location = new Point(viewBtnSaveFile.Right + 20, imageCenter - viewBtnOpenLayer.Height / 2);
 
-            this.viewBtnRedo.Location = new Point(viewBtnOpenLayer.Right + 42, imageCenter - viewBtnRedo.Height / 2);
-            this.viewBtnUndo.Location = new Point(viewBtnRedo.Right + 20, imageCenter - viewBtnUndo.Height / 2);
-            this.viewBtnMeasure.Location = new Point(viewBtnUndo.Right + 42, imageCenter - viewBtnMeasure.Height / 2);
+            this.viewBtnUndo.Location = new Point(viewBtnOpenLayer.Right + 42, imageCenter - viewBtnUndo.Height / 2);
+            this.viewBtnRedo.Location = new Point(viewBtnUndo.Right + 20, imageCenter - viewBtnRedo.Height / 2);
+            this.viewBtnMeasure.Location = new Point(viewBtnRedo.Right + 42, imageCenter - viewBtnMeasure.Height / 2);
             this.viewBtnText.Location = new Point(viewBtnMeasure.Right + 20, imageCenter - viewBtnText.Height / 2);
             this.viewBtnFindText.Location = new Point(viewBtnText.Right + 20, imageCenter - viewBtnFindText.Height / 2);
             this.viewBtnDelete.Location = new Point(viewBtnFindText.Right + 20, imageCenter - viewBtnDelete.Height / 2);
@@ -455,7 +449,6 @@ namespace Quarotec.CAD
             // Tabs are shown while a drawing is open, and the guide view when none is.
             if (tabPageShow)
             {
-                int cadHeight = this.Height;
                 tabControl.Visible = true;
                 tabControl.Dock = DockStyle.Fill;
                 guideView1.Visible = false;
@@ -466,7 +459,6 @@ namespace Quarotec.CAD
                 tabControl.Visible = false;
                 guideView1.Visible = true;
                 guideView1.Dock = DockStyle.Fill;
-                int fillheight = guideView1.Height;
             }
             this.ResumeLayout();
             // A full repaint is needed because pnlTools_Paint draws the separators from the new
@@ -509,7 +501,7 @@ namespace Quarotec.CAD
             // into cadImageShowCtrls. Its Text is only the file name, so it can't serve as the
             // key.
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 cadImageShow.AddText();
@@ -528,7 +520,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -539,7 +531,7 @@ namespace Quarotec.CAD
 
         #region 反操作点击事件
 
-        private void viewBtnRedo_Click(object sender, EventArgs e)
+        private void viewBtnUndo_Click(object sender, EventArgs e)
         {
             Undo();
         }
@@ -549,7 +541,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 cadImageShow.Undo();
@@ -561,7 +553,7 @@ namespace Quarotec.CAD
 
         #region 重新操作点击事件
 
-        private void viewBtnUndo_Click(object sender, EventArgs e)
+        private void viewBtnRedo_Click(object sender, EventArgs e)
         {
             Redo();
         }
@@ -571,7 +563,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 cadImageShow.Redo();
@@ -608,7 +600,7 @@ namespace Quarotec.CAD
                     return;
                 CreatorType creatorType = CreatorType.Line;
                 string file = tabControl.SelectedTab.ToolTipText;
-                CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+                CadImageShowCtrl cadImageShow;
                 if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
                 {
                     cadImageShow.CadOper = CadOperEnum.AddEntityOper;
@@ -636,7 +628,7 @@ namespace Quarotec.CAD
                 return;
             CreatorType creatorType = CreatorType.Polyline;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 cadImageShow.CadOper = CadOperEnum.AddEntityOper;
@@ -659,7 +651,7 @@ namespace Quarotec.CAD
                 return;
             CreatorType creatorType = CreatorType.Circle;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 cadImageShow.CadOper = CadOperEnum.AddEntityOper;
@@ -674,7 +666,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -689,7 +681,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -704,11 +696,11 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
-                    cadImageShow.Rotate2D((float)90);
+                    cadImageShow.Rotate2D(90);
             }
         }
         #endregion
@@ -719,7 +711,7 @@ namespace Quarotec.CAD
             if (tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -773,7 +765,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -799,7 +791,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -839,7 +831,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -1002,9 +994,7 @@ namespace Quarotec.CAD
         {
             const int WM_COPYDATA = 0x4A;
 
-            var msg = m.Msg;
-
-            switch (msg)
+            switch (m.Msg)
             {
                 case WM_COPYDATA:
                     OnWmCopyData(m);
@@ -1023,8 +1013,6 @@ namespace Quarotec.CAD
             try
             {
                 var data = (Win32.CopyDataStruct)m.GetLParam(typeof(Win32.CopyDataStruct));
-                var cmd = (int)data.dwData;
-
                 Byte[] lpData = new Byte[data.cbData];
                 // The data is copied out at once. The sender's buffer stays valid only while this
                 // message is being handled.
@@ -1313,7 +1301,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -1326,7 +1314,7 @@ namespace Quarotec.CAD
             if (tabControl == null || tabControl.TabCount == 0 || tabControl.SelectedTab == null)
                 return;
             string file = tabControl.SelectedTab.ToolTipText;
-            CadImageShowCtrl cadImageShow = new CadImageShowCtrl();
+            CadImageShowCtrl cadImageShow;
             if (cadImageShowCtrls.TryGetValue(file, out cadImageShow))
             {
                 if (cadImageShow.CadImage != null)
@@ -1423,8 +1411,8 @@ namespace Quarotec.CAD
         private System.Windows.Forms.ToolStripMenuItem tblItemOpenHisCAD;
         private ViewButton viewBtnSaveFile;
         private ViewButton viewBtnOpenLayer;
-        private ViewButton viewBtnRedo;
         private ViewButton viewBtnUndo;
+        private ViewButton viewBtnRedo;
         private ViewButton viewBtnMeasure;
         private ViewButton viewBtnText;
         private ViewButton viewBtnFindText;
@@ -1508,8 +1496,8 @@ namespace Quarotec.CAD
             this.viewBtnFindText = new ViewButton();
             this.viewBtnText = new ViewButton();
             this.viewBtnMeasure = new ViewButton();
-            this.viewBtnUndo = new ViewButton();
             this.viewBtnRedo = new ViewButton();
+            this.viewBtnUndo = new ViewButton();
             this.viewBtnOpenLayer = new ViewButton();
             this.viewBtnSaveFile = new ViewButton();
             this.viewBtnOpenFile = new ViewButton();
@@ -1629,8 +1617,8 @@ namespace Quarotec.CAD
             this.pnlTools.Controls.Add(this.viewBtnFindText);
             this.pnlTools.Controls.Add(this.viewBtnText);
             this.pnlTools.Controls.Add(this.viewBtnMeasure);
-            this.pnlTools.Controls.Add(this.viewBtnUndo);
             this.pnlTools.Controls.Add(this.viewBtnRedo);
+            this.pnlTools.Controls.Add(this.viewBtnUndo);
             this.pnlTools.Controls.Add(this.viewBtnOpenLayer);
             this.pnlTools.Controls.Add(this.viewBtnSaveFile);
             this.pnlTools.Controls.Add(this.viewBtnOpenFile);
@@ -1876,31 +1864,31 @@ namespace Quarotec.CAD
             this.viewBtnMeasure.Title = "";
             this.viewBtnMeasure.Click += new System.EventHandler(this.viewBtnMeasure_Click);
             // 
-            // viewBtnUndo
-            // 
-            this.viewBtnUndo.AutoSize = true;
-            this.viewBtnUndo.ImageDown = null;
-            this.viewBtnUndo.ImageHover = null;
-            this.viewBtnUndo.ImageNormal = null;
-            this.viewBtnUndo.Location = new System.Drawing.Point(209, 12);
-            this.viewBtnUndo.Name = "viewBtnUndo";
-            this.viewBtnUndo.Size = new System.Drawing.Size(30, 40);
-            this.viewBtnUndo.TabIndex = 8;
-            this.viewBtnUndo.Title = "";
-            this.viewBtnUndo.Click += new System.EventHandler(this.viewBtnUndo_Click);
-            // 
             // viewBtnRedo
             // 
             this.viewBtnRedo.AutoSize = true;
             this.viewBtnRedo.ImageDown = null;
             this.viewBtnRedo.ImageHover = null;
             this.viewBtnRedo.ImageNormal = null;
-            this.viewBtnRedo.Location = new System.Drawing.Point(171, 12);
+            this.viewBtnRedo.Location = new System.Drawing.Point(209, 12);
             this.viewBtnRedo.Name = "viewBtnRedo";
             this.viewBtnRedo.Size = new System.Drawing.Size(30, 40);
-            this.viewBtnRedo.TabIndex = 7;
+            this.viewBtnRedo.TabIndex = 8;
             this.viewBtnRedo.Title = "";
             this.viewBtnRedo.Click += new System.EventHandler(this.viewBtnRedo_Click);
+            // 
+            // viewBtnUndo
+            // 
+            this.viewBtnUndo.AutoSize = true;
+            this.viewBtnUndo.ImageDown = null;
+            this.viewBtnUndo.ImageHover = null;
+            this.viewBtnUndo.ImageNormal = null;
+            this.viewBtnUndo.Location = new System.Drawing.Point(171, 12);
+            this.viewBtnUndo.Name = "viewBtnUndo";
+            this.viewBtnUndo.Size = new System.Drawing.Size(30, 40);
+            this.viewBtnUndo.TabIndex = 7;
+            this.viewBtnUndo.Title = "";
+            this.viewBtnUndo.Click += new System.EventHandler(this.viewBtnUndo_Click);
             // 
             // viewBtnOpenLayer
             // 
