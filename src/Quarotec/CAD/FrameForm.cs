@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Runtime;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using Zenvitor.WinApi.User32;
 using Properties = Zenvitor.CAD.Properties;
 
 namespace Quarotec.CAD
@@ -399,7 +400,7 @@ namespace Quarotec.CAD
                 ReleaseCapture();
                 // HTCAPTION makes Windows treat this press as a press on a caption, so the system
                 // runs its own window-drag loop and the form needs no move tracking.
-                SendMessage(this.Handle, 0xA1, HTCAPTION, 0);
+                SendMessage(this.Handle, WindowMessage.WM_NCLBUTTONDOWN, HTCAPTION, 0);
             }
         }
 
