@@ -143,7 +143,7 @@ namespace Quarotec.CAD
                             // at 4096.
                             CharCapacity = CharCapacity * 2;
                             temp = new System.Text.StringBuilder(CharCapacity);
-                            charLength = System.Convert.ToInt32(GetPrivateProfileString(Section, Key, Value, temp, System.Convert.ToInt32(temp.Capacity), FileName));
+                            charLength = GetPrivateProfileString(Section, Key, Value, temp, temp.Capacity, FileName);
                         }
                         while (charLength >= temp.Capacity - 1);
                         return temp.ToString();
@@ -163,7 +163,7 @@ namespace Quarotec.CAD
             {
                 try
                 {
-                    return System.Convert.ToInt64(WritePrivateProfileString(Section, Key, Value, FileName));
+                    return WritePrivateProfileString(Section, Key, Value, FileName);
                 }
                 catch
                 {

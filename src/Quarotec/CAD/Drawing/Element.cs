@@ -81,8 +81,7 @@ namespace Quarotec.CAD.Drawing
 
         public DPoint GetRealPoint(int x, int y, RectangleF imageRectangleF, CADImage cadImage, bool useGrid = false, bool rounding = false)
         {
-            RectangleF rect = imageRectangleF;
-            DPoint ret = CADConst.GetRealPoint(x, y, cadImage, rect, rounding);
+            DPoint ret = CADConst.GetRealPoint(x, y, cadImage, imageRectangleF, rounding);
             if (useGrid)
             {
                 // Grid snapping runs after the screen-to-drawing conversion, so it snaps drawing
