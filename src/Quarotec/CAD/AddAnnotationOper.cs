@@ -141,9 +141,9 @@ namespace Quarotec.CAD
                         // ratios of full extents to visible area. For example, 1000/250 = 4 and
                         // 800/400 = 2 give scale 4, so text height becomes 12 units and keeps
                         // roughly the same size on screen.
-                        double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                        double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                        double scale = (yBl > xBl) ? yBl : xBl;
+                        double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                        double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                        double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
                         // Straight-line distance rounded to 2 decimals. Points (0,0) and (3,4)
                         // give 5.
                         lengthPoly = Math.Round(Math.Pow((Math.Pow((pStrart.X - pEnd.X), 2) + Math.Pow((pStrart.Y - pEnd.Y), 2)), 0.5), 2);
@@ -191,9 +191,9 @@ namespace Quarotec.CAD
                     // nothing.
                     if (pPoint == DPoint.Empty)
                     {
-                        double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                        double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                        double scale = (yBl > xBl) ? yBl : xBl;
+                        double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                        double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                        double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
                         lengthPoly = Math.Round(Math.Pow((Math.Pow((vLine.Point.X - vLine2.Point.X), 2) + Math.Pow((vLine2.Point.Y - vLine.Point.Y), 2)), 0.5), 2);
 
                         CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, vLine.Point1, vLine2.Point, 2 * scale, false);
@@ -221,9 +221,9 @@ namespace Quarotec.CAD
         /// </summary>
         public void AddPolyAnnotion(MouseEventArgs e)
         {
-            double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-            double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-            double scale = (yBl > xBl) ? yBl : xBl;
+            double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+            double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+            double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
 
             vPolylineForArea.Closed = false;
             vPolylineForArea.LineWeight = 0.01 * CADConst.DXFLineWeights[CADConst.DXFLineWeights.Length - 1];
@@ -334,9 +334,9 @@ namespace Quarotec.CAD
                 else
                 {
                     this.Parent.ParCadImage.UndoMode = false;
-                    double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                    double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                    double scale = (yBl > xBl) ? yBl : xBl;
+                    double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                    double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                    double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
                     DPoint p = GetRealPoint(e.X, e.Y, this.Parent.ParImageRectF, this.Parent.ParCadImage, true);
                     // The result is shown as a zero-length dimension at the click point, which
                     // acts as a text label.
@@ -392,9 +392,9 @@ namespace Quarotec.CAD
             }
             // No snapping here (false), so the preview follows the raw cursor position.
             DPoint vMovePoint = GetRealPoint(e.X, e.Y, this.Parent.ParImageRectF, this.Parent.ParCadImage, false, false);
-            double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-            double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-            double scale = (yBl > xBl) ? yBl : xBl;
+            double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+            double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+            double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
             CADEntityCollection vEntities = vPolylineForArea.Entities;
             // The previous preview dimensions are removed on every move before new ones are built,
             // so at most one of each exists.
@@ -465,9 +465,9 @@ namespace Quarotec.CAD
                 CADCircle vCircle = this.Parent.ParCadImage.SelectedEntities.Where(o => o.GetType() == typeof(CADCircle)).FirstOrDefault() as CADCircle;
                 if (vCircle != null)
                 {
-                    double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                    double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                    double scale = (yBl > xBl) ? yBl : xBl;
+                    double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                    double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                    double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
                     CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, vCircle.PolyPoints[0], vCircle.PolyPoints[0], 2 * scale, false);
                     SetMeasureDimensionStyle(vDimension, scale);
                     vDimension.TextOverride = LangEx.Get("Radius") + string.Format("{0}", Math.Round(vCircle.Radius, 2)) + LangEx.Get("Perimeter") + string.Format("{0}", Math.Round((vCircle.Radius * 2 * Math.PI), 2)) + LangEx.Get("Area") + string.Format("{0}", Math.Round(Math.PI * Math.Pow(vCircle.Radius, 2), 2));
@@ -487,34 +487,34 @@ namespace Quarotec.CAD
             this.Parent.ParCadImage.ClearSelection();
             if (this.Parent.ParCadImage.Select(pSelect.X, pSelect.Y))
             {
-                double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                double scale = (yBl > xBl) ? yBl : xBl;
-                CADPolylineBase vSpline = this.Parent.ParCadImage.SelectedEntities.Where(o => o is CADPolylineBase).FirstOrDefault() as CADPolylineBase;
-                if (vSpline == null)
+                double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
+                CADPolylineBase vPolylineBase = this.Parent.ParCadImage.SelectedEntities.Where(o => o is CADPolylineBase).FirstOrDefault() as CADPolylineBase;
+                if (vPolylineBase == null)
                 {
                     if (OperFinishedHandler != null)
                         OperFinishedHandler();
                     return;
                 }
-                if (vSpline.GetType() == typeof(CADSpline))
+                if (vPolylineBase.GetType() == typeof(CADSpline))
                 {
-                    CADSpline vSpine1 = vSpline as CADSpline;
+                    CADSpline vSpline = vPolylineBase as CADSpline;
                     // FitCount - 1 dimensions: n fit points give n - 1 consecutive pairs.
-                    for (int i = 0; i < vSpine1.FitCount - 1; i++)
+                    for (int i = 0; i < vSpline.FitCount - 1; i++)
                     {
                         CADDimensionArc vArc = new CADDimensionArc();
-                        vArc.LinDefPoint1 = vSpine1.Fit[i];
-                        vArc.LinDefPoint2 = vSpine1.Fit[i + 1];
+                        vArc.LinDefPoint1 = vSpline.Fit[i];
+                        vArc.LinDefPoint2 = vSpline.Fit[i + 1];
                         vArc.DefPoint = vArc.LinDefPoint2;
                         vArc.ArcDefPoint = vArc.LinDefPoint1;
                         SetMeasureDimensionStyle(vArc, scale);
                         PlaceEntity(vArc, "");
                     }
                 }
-                else if (vSpline.GetType() == typeof(CADArc))
+                else if (vPolylineBase.GetType() == typeof(CADArc))
                 {
-                    CADArc vArc1 = vSpline as CADArc;
+                    CADArc vArc1 = vPolylineBase as CADArc;
                     CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, vArc1.Point, vArc1.Point, 4 * scale, false);
                     SetMeasureDimensionStyle(vDimension, scale);
                     // Arc length is the counterclockwise span from start to end in degrees × π × r /
@@ -562,9 +562,9 @@ namespace Quarotec.CAD
                 }
                 else
                 {
-                    double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-                    double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-                    double scale = (yBl > xBl) ? yBl : xBl;
+                    double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+                    double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+                    double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
                     DPoint p = GetRealPoint(e.X, e.Y, this.Parent.ParImageRectF, this.Parent.ParCadImage, true);
                     CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Aligned, p, p, 0 * scale, false);
                     vDimension.TextOverride = AngleResult;
@@ -605,9 +605,9 @@ namespace Quarotec.CAD
                 return;
             }
             DPoint vMovePoint = GetRealPoint(e.X, e.Y, this.Parent.ParImageRectF, this.Parent.ParCadImage, false, false);
-            double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-            double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-            double scale = (yBl > xBl) ? yBl : xBl;
+            double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+            double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+            double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
             CADEntityCollection vEntities = vPolylineForAngle.Entities;
             // Preview dimensions are rebuilt only while their segment is still open. Once enough
             // vertices exist, the last one drawn stays fixed.
@@ -674,9 +674,9 @@ namespace Quarotec.CAD
         /// </summary>
         private void AddTextAnnotation(DPoint textPoint)
         {
-            double yBl = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
-            double xBl = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
-            double scale = (yBl > xBl) ? yBl : xBl;
+            double heightRatio = this.Parent.ParCadImage.AbsHeight / this.Parent.ParCadImage.visibleArea.Height;
+            double widthRatio = this.Parent.ParCadImage.AbsWidth / this.Parent.ParCadImage.visibleArea.Width;
+            double scale = (heightRatio > widthRatio) ? heightRatio : widthRatio;
 
             CADDimension vDimension = new CADDimension(CADDimension.DimensionType.Rotated, textPoint, textPoint, 0, false);
             SetMeasureDimensionStyle(vDimension, scale);
@@ -753,15 +753,15 @@ namespace Quarotec.CAD
             // changing the caller's collection. A 3-4-5 triangle gives 12.
             CADCollection<DPoint> vPolyPoints = PolyPoints.Clone() as CADCollection<DPoint>;
             vPolyPoints.Add(PolyPoints[0]);
-            double lengthPoly = 0;
+            double vPerimeter = 0;
             int vPointCount = vPolyPoints.Count;
             for (int i = 0; i < vPointCount - 1; i++)
             {
                 CAD2DPoint p1 = (CAD2DPoint)vPolyPoints[i];
                 CAD2DPoint p2 = (CAD2DPoint)vPolyPoints[i + 1];
-                lengthPoly += Math.Pow((Math.Pow((p1.X - p2.X), 2) + Math.Pow((p1.Y - p2.Y), 2)), 0.5);
+                vPerimeter += Math.Pow((Math.Pow((p1.X - p2.X), 2) + Math.Pow((p1.Y - p2.Y), 2)), 0.5);
             }
-            return lengthPoly;
+            return vPerimeter;
         }
         /// <summary>
         /// 计算多义线的面积
@@ -772,7 +772,6 @@ namespace Quarotec.CAD
             // does not matter. The square (0,0),(2,0),(2,2),(0,2) gives |8 − 0| / 2 = 4.
             CADCollection<DPoint> vPolyPoints = PolyPoints.Clone() as CADCollection<DPoint>;
             vPolyPoints.Add(PolyPoints[0]);
-            double vResult = 0;
             double vXY_Result = 0;
             double vYX_Result = 0;
             int vPointCount = vPolyPoints.Count;
@@ -783,8 +782,7 @@ namespace Quarotec.CAD
                 vXY_Result += p1.X * p2.Y;
                 vYX_Result += p1.Y * p2.X;
             }
-            vResult += Math.Abs(vXY_Result - vYX_Result) / 2;
-            return vResult;
+            return Math.Abs(vXY_Result - vYX_Result) / 2;
         }
 
 
@@ -804,12 +802,12 @@ namespace Quarotec.CAD
             int state = 0;
             if (lineFirstStar.X != lineFirstEnd.X)
             {
-                lineFirstKAndInterceptR = ((double)(lineFirstEnd.Y - lineFirstStar.Y)) / ((double)(lineFirstEnd.X - lineFirstStar.X));
+                lineFirstKAndInterceptR = (lineFirstEnd.Y - lineFirstStar.Y) / (lineFirstEnd.X - lineFirstStar.X);
                 state |= 1;
             }
             if (lineSecondStar.X != lineSecondEnd.X)
             {
-                lineSecondKAndInterceptR = ((double)(lineSecondEnd.Y - lineSecondStar.Y)) / ((double)(lineSecondEnd.X - lineSecondStar.X));
+                lineSecondKAndInterceptR = (lineSecondEnd.Y - lineSecondStar.Y) / (lineSecondEnd.X - lineSecondStar.X);
                 state |= 2;
             }
 
